@@ -1,0 +1,6 @@
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+	public delegate void MatchDelegate(TurnBasedMatch match, bool shouldAutoLaunch);
+}

@@ -1,0 +1,9 @@
+namespace GooglePlayGames.BasicApi.Nearby
+{
+	public interface IDiscoveryListener
+	{
+		void OnEndpointFound(EndpointDetails discoveredEndpoint);
+
+		void OnEndpointLost(string lostEndpointId);
+	}
+}

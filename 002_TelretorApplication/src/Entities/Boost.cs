@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Telretor.Application.Entities
+{
+    /// <summary>
+    /// Ускоритель
+    /// </summary>
+    public class Boost : Element
+    {
+
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Telretor.Application.Entities
+{
+    public class CharacterDecoration1 : Element
+    {
+
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+        }
+
+        protected override void UpdateColor()
+        {
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using DG.Tweening;
+using Telretor.Entities;
+
+namespace Telretor.Application.Screens
+{
+    /// <summary>
+    /// Placeholder screen. Both CustomShow and CustomHide return false without creating or
+    /// animating anything.
+    /// </summary>
+    public class Rent : Screen
+    {
+
+        // References -----------------------------------------------------------------------------
+
+        [Header("Rent references")]
+        public Buttons buttons;
+        public Texts texts;
+
+        // Callbacks ------------------------------------------------------------------------------
+
+        public override void OnShow()
+        {
+            base.OnShow();
+        }
+
+        public override void OnHide()
+        {
+            base.OnHide();
+        }
+
+        // Override -------------------------------------------------------------------------------
+
+        public override bool CustomShow()
+        {
+            return false;
+        }
+
+        public override bool CustomHide()
+        {
+            return false;
+        }
+    }
+}
