@@ -13,7 +13,7 @@ namespace Telretor.Application
         
         public virtual void OnIndexUpdate()
         {
-            foreach ( var plate in controller.elements.plate.GetElements() )
+            foreach ( Plate plate in controller.elements.plate.GetElements() )
             {
                 // Plates that are not created are skipped.
                 if ( plate.states.create )

@@ -17,7 +17,9 @@ namespace Telretor
 				NONE,
 				SUCCESS,
 				ERROR,
-				CANCEL
+				CANCEL,
+				// The result a purchase or restore reports when it went through (same value as SUCCESS).
+				PROCESS = SUCCESS
 			}
 
 			#endregion

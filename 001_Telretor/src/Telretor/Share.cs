@@ -16,7 +16,8 @@ namespace Telretor
 			{
 				NONE,
 				SUCCESS,
-				SUCCESS_WITH_ANIMATION
+				SUCCESS_WITH_ANIMATION,
+				CANCEL
 			}
 
 			public enum Service

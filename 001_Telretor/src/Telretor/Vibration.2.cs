@@ -8,7 +8,7 @@ namespace Telretor {
 		}
 
 		public enum Style {
-			NONE, LIGHT, MEDIUM, HEAVY
+			NONE, LIGHT, MEDIUM, HEAVY, PEEK, POP, PHONE
 		}
 		
 		public static State state = (State)Storage.GetInt("states.vibration");
@@ -39,6 +39,10 @@ namespace Telretor {
 			Storage.Save();
 			
 			return state;
+		}
+
+		public static void Vibrate() {
+			Vibrate(Style.LIGHT);
 		}
 
 		public static void Vibrate(Style style) {

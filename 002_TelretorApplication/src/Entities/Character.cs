@@ -71,9 +71,9 @@ namespace Telretor.Application.Entities
             speed = 0;
             streak = 0;
 
-            SetScale(1);
-            SetPosition(0, 0, 0);
-            SetRotation(0, 0, 0);
+            this.SetScale(1);
+            this.SetPosition(0, 0, 0);
+            this.SetRotation(0, 0, 0);
 
             UpdateTexture();
 
@@ -117,7 +117,7 @@ namespace Telretor.Application.Entities
             base.OnCollisionEnterWithTrampoline(collision, trampoline);
             speed = global::Telretor.Math.Random(60, 100);
             this.trampoline = 1;
-            SetVelocityY(100);
+            this.SetVelocityY(100);
             controller.counter.OnTimeFinish();
             OnGround(true);
             Sound.Play(audioSources.trampoline);
@@ -185,7 +185,7 @@ namespace Telretor.Application.Entities
 
             if (!(transform.position.x > plate.transform.position.x + 0.1 - 6 * plate.GetScaleX() / 2 && transform.position.x < plate.transform.position.x - 0.1 + 6 * plate.GetScaleX() / 2))
             {
-                SetVelocityY(10);
+                this.SetVelocityY(10);
             }
 
             Sound.Play(audioSources.plate);
@@ -210,7 +210,7 @@ namespace Telretor.Application.Entities
                 speed += 10;
             }
 
-            SetVelocity(GetVelocityX(), GetVelocityY() + Math.Pow(speed, 2) / 100, GetVelocityZ());
+            this.SetVelocity(this.GetVelocityX(), this.GetVelocityY() + Math.Pow(speed, 2) / 100, this.GetVelocityZ());
             this.springboard = 1;
             speed = 0;
 
@@ -410,13 +410,13 @@ namespace Telretor.Application.Entities
         public virtual void OnPrepare()
         {
             Create();
-            SetSimulate(false);
+            this.SetSimulate(false);
         }
 
         public virtual void OnGame()
         {
             Create();
-            SetSimulate(true);
+            this.SetSimulate(true);
             
 
             speed = speedStart;
@@ -489,7 +489,7 @@ namespace Telretor.Application.Entities
 
         protected virtual void UpdateTexture()
         {
-            SetTexture("Balls/" + controller.environment.index.ball.ToString());
+            this.SetTexture("Balls/" + controller.environment.index.ball.ToString());
         }
 
         public virtual void UpdateMenu()
@@ -502,13 +502,13 @@ namespace Telretor.Application.Entities
 
         public virtual void UpdateGame()
         {
-            SetVelocity(GetVelocityX(), GetVelocityY() + Math.Lerp(0, -0.01f, springboard) - Math.Lerp(0, 10, trampoline), speed + Math.Lerp(0, 80, springboard));
+            this.SetVelocity(this.GetVelocityX(), this.GetVelocityY() + Math.Lerp(0, -0.01f, springboard) - Math.Lerp(0, 10, trampoline), speed + Math.Lerp(0, 80, springboard));
             springboard -= 0.01f;
             trampoline -= 0.02f;
 
             if (ground)
             {
-                rotation = GetVelocityZ() / 2;
+                rotation = this.GetVelocityZ() / 2;
             } else
             {
                 speed = Math.Max(speedMin, speed - speedDecreaseFactor);

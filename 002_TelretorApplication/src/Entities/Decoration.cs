@@ -15,7 +15,7 @@ namespace Telretor.Application.Entities
         {
             base.OnCreate();
 
-            SetParent(controller.environment.parent, false);
+            this.SetParent(controller.environment.parent, false);
             element.Create().SetPosition(0, Math.Random(-0.01, Math.Probably(20) ? Math.Random(0.05, 0.07f) : 0.02), 0);
         }
 

@@ -1,7 +1,6 @@
 namespace Telretor.Application.Entities {
 	using Telretor.Application.Misc;
 	using Telretor.Entities;
-	using Telretor.Behaviours;
 	using UnityEngine;
 	using UnityEngine.UI;
 	using System;

@@ -5,8 +5,7 @@ using DG.Tweening;
 
 using Telretor.Application.Entities;
 
-using Math  = Telretor.Tools.Math;
-using Event = Telretor.Tools.Event;
+using Math  = Telretor.Math;
 
 namespace Telretor.Application.Misc
 {
@@ -189,22 +188,22 @@ namespace Telretor.Application.Misc
 					(
 						Sequence
 						(
-							Delay(this, 0.6),
-							Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
-							Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
-							Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
-							Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
-							Delay(this, 0.6),
-							Loops(this)
+							Tweener_Delay.Delay(this, 0.6),
+							Tweener_Scale.Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
+							Tweener_Scale.Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
+							Tweener_Scale.Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
+							Tweener_Scale.Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
+							Tweener_Delay.Delay(this, 0.6),
+							Tweener_Misc.Loops(this)
 						),
 						Sequence
 						(
-							Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
-							Color(this, 0.1, 0.22745098039215686, 0.5529411764705883, 0.7058823529411765, 1.0).SetEase(Ease.InOutSine),
-							Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
-							Color(this, 0.1, 0.22745098039215686, 0.5529411764705883, 0.7058823529411765, 1.0).SetEase(Ease.InOutSine),
-							Delay(this, 1.0),
-							Loops(this)
+							Tweener_Color.Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Color.Color(this, 0.1, 0.22745098039215686, 0.5529411764705883, 0.7058823529411765, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Color.Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Color.Color(this, 0.1, 0.22745098039215686, 0.5529411764705883, 0.7058823529411765, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Delay.Delay(this, 1.0),
+							Tweener_Misc.Loops(this)
 						)
 					);
 				break;
@@ -217,22 +216,22 @@ namespace Telretor.Application.Misc
 					(
 						Sequence
 						(
-							Delay(this, 0.6),
-							Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
-							Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
-							Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
-							Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
-							Delay(this, 0.6),
-							Loops(this)
+							Tweener_Delay.Delay(this, 0.6),
+							Tweener_Scale.Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
+							Tweener_Scale.Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
+							Tweener_Scale.Scale(this, 0.1, 1.02).SetEase(Ease.InOutSine),
+							Tweener_Scale.Scale(this, 0.1, 1.00).SetEase(Ease.InOutSine),
+							Tweener_Delay.Delay(this, 0.6),
+							Tweener_Misc.Loops(this)
 						),
 						Sequence
 						(
-							Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
-							Color(this, 0.1, 0.7215686274509804, 0.12549019607843137, 1.0, 1.0).SetEase(Ease.InOutSine),
-							Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
-							Color(this, 0.1, 0.7215686274509804, 0.12549019607843137, 1.0, 1.0).SetEase(Ease.InOutSine),
-							Delay(this, 1.0),
-							Loops(this)
+							Tweener_Color.Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Color.Color(this, 0.1, 0.7215686274509804, 0.12549019607843137, 1.0, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Color.Color(this, 0.2, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Color.Color(this, 0.1, 0.7215686274509804, 0.12549019607843137, 1.0, 1.0).SetEase(Ease.InOutSine),
+							Tweener_Delay.Delay(this, 1.0),
+							Tweener_Misc.Loops(this)
 						)
 					);
 				break;

@@ -4,7 +4,7 @@ using DG.Tweening;
 
 using Telretor.Application.Entities;
 
-using Math = Telretor.Tools.Math;
+using Math = Telretor.Math;
 
 namespace Telretor.Application.Misc
 {
@@ -49,23 +49,23 @@ namespace Telretor.Application.Misc
 				// Each pulse cycle lasts 0.6 s: 0.3 s out to 1.1 and 0.3 s back to 1.0.
 				Sequence
 				(
-					Scale(this, 0.3, 1.1).SetEase(Ease.InOutSine),
-					Scale(this, 0.3, 1.0).SetEase(Ease.InOutSine),
-					Loops(this)
+					Tweener_Scale.Scale(this, 0.3, 1.1).SetEase(Ease.InOutSine),
+					Tweener_Scale.Scale(this, 0.3, 1.0).SetEase(Ease.InOutSine),
+					Tweener_Misc.Loops(this)
 				);
 
 				icon.Sequence
 				(
-					Color(icon, 0.3, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
-					Color(icon, 0.3, 1.0, 0.7254901960784313, 0.0, 1.0).SetEase(Ease.InOutSine),
-					Loops(icon)
+					Tweener_Color.Color(icon, 0.3, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
+					Tweener_Color.Color(icon, 0.3, 1.0, 0.7254901960784313, 0.0, 1.0).SetEase(Ease.InOutSine),
+					Tweener_Misc.Loops(icon)
 				);
 
 				text.Sequence
 				(
-					Color(text, 0.3, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
-					Color(text, 0.3, 1.0, 0.7254901960784313, 0.0, 1.0).SetEase(Ease.InOutSine),
-					Loops(text)
+					Tweener_Color.Color(text, 0.3, 1.0, 1.0, 1.0, 1.0).SetEase(Ease.InOutSine),
+					Tweener_Color.Color(text, 0.3, 1.0, 0.7254901960784313, 0.0, 1.0).SetEase(Ease.InOutSine),
+					Tweener_Misc.Loops(text)
 				);
 			}
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 
 using Telretor.Application.Entities;
 
-using Math = Telretor.Tools.Math;
+using Math = Telretor.Math;
 
 namespace Telretor.Application.Misc
 {

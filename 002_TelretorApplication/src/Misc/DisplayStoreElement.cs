@@ -131,8 +131,8 @@ namespace Telretor.Application.Misc
 							// shows; opening the link is all it takes to unlock the item.
 							controller.Sequence
 							(
-								Delay(controller, 0.2),
-								Finish(controller, ()=>
+								Tweener_Delay.Delay(controller, 0.2),
+								Tweener_Misc.Finish(controller, ()=>
 								{
 									controller.popups.unlock.index.Show(item.index, item.type, ()=>
 									{
@@ -191,21 +191,21 @@ namespace Telretor.Application.Misc
 									// returns it to its start across 0.4 s.
 									Sequence
 					            	(
-					            		MoveBy(this, 0.1,  10, 0).SetEase(Ease.InSine),
-					            		MoveBy(this, 0.1, -20, 0).SetEase(Ease.InSine),
-					            		MoveBy(this, 0.1,  20, 0).SetEase(Ease.InSine),
-					            		MoveBy(this, 0.1, -10, 0).SetEase(Ease.InSine)
+					            		Tweener_Move.MoveBy(this, 0.1,  10, 0).SetEase(Ease.InSine),
+					            		Tweener_Move.MoveBy(this, 0.1, -20, 0).SetEase(Ease.InSine),
+					            		Tweener_Move.MoveBy(this, 0.1,  20, 0).SetEase(Ease.InSine),
+					            		Tweener_Move.MoveBy(this, 0.1, -10, 0).SetEase(Ease.InSine)
 					            	);
 
 					            	// The currency counter shakes the same way after the tile's
 					            	// 0.4 s shake.
 					            	controller.counter.currency.Sequence
 					            	(
-					            		Delay(controller.counter.currency, 0.4),
-					            		MoveBy(controller.counter.currency, 0.1,  10, 0).SetEase(Ease.InSine),
-					            		MoveBy(controller.counter.currency, 0.1, -20, 0).SetEase(Ease.InSine),
-					            		MoveBy(controller.counter.currency, 0.1,  20, 0).SetEase(Ease.InSine),
-					            		MoveBy(controller.counter.currency, 0.1, -10, 0).SetEase(Ease.InSine)
+					            		Tweener_Delay.Delay(controller.counter.currency, 0.4),
+					            		Tweener_Move.MoveBy(controller.counter.currency, 0.1,  10, 0).SetEase(Ease.InSine),
+					            		Tweener_Move.MoveBy(controller.counter.currency, 0.1, -20, 0).SetEase(Ease.InSine),
+					            		Tweener_Move.MoveBy(controller.counter.currency, 0.1,  20, 0).SetEase(Ease.InSine),
+					            		Tweener_Move.MoveBy(controller.counter.currency, 0.1, -10, 0).SetEase(Ease.InSine)
 					            	);
 
 					            	// The video button grows and wobbles from 0.6 s on to hint at
@@ -214,16 +214,16 @@ namespace Telretor.Application.Misc
 					            	controller.screens.store.buttons.video.Spawn
 					            	(
 					            		controller.screens.store.buttons.video.Sequence(
-					            			Delay(controller.screens.store.buttons.video, 0.4+0.2),
-					            			Scale(controller.screens.store.buttons.video, 0.4, 1.3).SetEase(Ease.InSine),
-					            			Scale(controller.screens.store.buttons.video, 0.1, 1.2).SetEase(Ease.InOutSine)
+					            			Tweener_Delay.Delay(controller.screens.store.buttons.video, 0.4+0.2),
+					            			Tweener_Scale.Scale(controller.screens.store.buttons.video, 0.4, 1.3).SetEase(Ease.InSine),
+					            			Tweener_Scale.Scale(controller.screens.store.buttons.video, 0.1, 1.2).SetEase(Ease.InOutSine)
 					            		),
 					            		controller.screens.store.buttons.video.Sequence(
-					            			Delay(controller.screens.store.buttons.video, 0.4+0.2),
-					            			RotateBy(controller.screens.store.buttons.video, 0.1, -10),
-					            			RotateBy(controller.screens.store.buttons.video, 0.1,  20),
-					            			RotateBy(controller.screens.store.buttons.video, 0.1, -20),
-					            			RotateBy(controller.screens.store.buttons.video, 0.1,  10)
+					            			Tweener_Delay.Delay(controller.screens.store.buttons.video, 0.4+0.2),
+					            			Tweener_Rotate.RotateBy(controller.screens.store.buttons.video, 0.1, -10),
+					            			Tweener_Rotate.RotateBy(controller.screens.store.buttons.video, 0.1,  20),
+					            			Tweener_Rotate.RotateBy(controller.screens.store.buttons.video, 0.1, -20),
+					            			Tweener_Rotate.RotateBy(controller.screens.store.buttons.video, 0.1,  10)
 					            		)
 					            	);
 
@@ -231,8 +231,8 @@ namespace Telretor.Application.Misc
 					            	// ended.
 					            	Sequence
 					            	(
-					            		Delay(this, 0.4+0.1),
-					            		Finish(this, ()=>
+					            		Tweener_Delay.Delay(this, 0.4+0.1),
+					            		Tweener_Misc.Finish(this, ()=>
 					            		{
 					            			Sound.Play(audio.cancel, -1, -1);
 					            		})
@@ -281,8 +281,8 @@ namespace Telretor.Application.Misc
 					if (states.normal.states.create)
 					{
 						states.normal.Sequence(
-							Scale(states.normal, 0.2, 0).SetEase(Ease.InSine),
-							Finish(states.normal, ()=>
+							Tweener_Scale.Scale(states.normal, 0.2, 0).SetEase(Ease.InSine),
+							Tweener_Misc.Finish(states.normal, ()=>
 							{
 								states.normal.Destroy();
 							})
@@ -295,8 +295,8 @@ namespace Telretor.Application.Misc
 					if (states.select.states.create)
 					{
 						states.select.Sequence(
-							Scale(states.select, 0.2, 0).SetEase(Ease.InSine),
-							Finish(states.select, ()=>
+							Tweener_Scale.Scale(states.select, 0.2, 0).SetEase(Ease.InSine),
+							Tweener_Misc.Finish(states.select, ()=>
 							{
 								states.select.Destroy();
 							})
@@ -325,10 +325,10 @@ namespace Telretor.Application.Misc
 						states.normal.Spawn
 						(
 							states.normal.Sequence(
-								Scale(states.normal, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
+								Tweener_Scale.Scale(states.normal, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
 							),
 							states.normal.Sequence(
-								Fade(states.normal, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
+								Tweener_Color.Fade(states.normal, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
 							)
 						);
 					}
@@ -351,10 +351,10 @@ namespace Telretor.Application.Misc
 								states.random.Spawn
 								(
 									states.random.Sequence(
-										Scale(states.random, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
+										Tweener_Scale.Scale(states.random, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
 									),
 									states.random.Sequence(
-										Fade(states.random, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
+										Tweener_Color.Fade(states.random, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
 									)
 								);
 							}
@@ -376,11 +376,11 @@ namespace Telretor.Application.Misc
 						states.currency.Spawn
 						(
 							states.currency.Sequence(
-								Fade(states.currency, 0.6, 0).SetEase(Ease.InElastic, 0f, 0.6f)
+								Tweener_Color.Fade(states.currency, 0.6, 0).SetEase(Ease.InElastic, 0f, 0.6f)
 							),
 							states.currency.Sequence(
-								MoveBy(states.currency, 0.6, 0, 100).SetEase(Ease.InElastic, 0f, 0.6f),
-								Finish(states.currency, ()=>
+								Tweener_Move.MoveBy(states.currency, 0.6, 0, 100).SetEase(Ease.InElastic, 0f, 0.6f),
+								Tweener_Misc.Finish(states.currency, ()=>
 								{
 									states.currency.Destroy();
 								})
@@ -400,10 +400,10 @@ namespace Telretor.Application.Misc
 					states.select.Spawn
 					(
 						states.select.Sequence(
-							Scale(states.select, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
+							Tweener_Scale.Scale(states.select, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
 						),
 						states.select.Sequence(
-							Fade(states.select, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
+							Tweener_Color.Fade(states.select, 0.6, 1).SetEase(Ease.OutElastic, 0f, 0.6f)
 						)
 					);
 				
@@ -467,11 +467,11 @@ namespace Telretor.Application.Misc
 									states.mission.Spawn
 									(
 										states.mission.Sequence(
-											Fade(states.mission, 0.6, 0).SetEase(Ease.InElastic, 0f, 0.6f)
+											Tweener_Color.Fade(states.mission, 0.6, 0).SetEase(Ease.InElastic, 0f, 0.6f)
 										),
 										states.mission.Sequence(
-											MoveBy(states.mission, 0.6, 0, 100).SetEase(Ease.InElastic, 0f, 0.6f),
-											Finish(states.mission, ()=>
+											Tweener_Move.MoveBy(states.mission, 0.6, 0, 100).SetEase(Ease.InElastic, 0f, 0.6f),
+											Tweener_Misc.Finish(states.mission, ()=>
 											{
 												states.mission.Destroy();
 											})
@@ -528,8 +528,8 @@ namespace Telretor.Application.Misc
 							elements.random.SetTexture("Balls/" + item.index);
 
 							elements.random.Sequence(
-								RotateBy(elements.random, 3, 0, -100),
-								Loops(elements.random, LoopType.Incremental)
+								Tweener_Rotate.RotateBy(elements.random, 3, 0, -100, 0),
+								Tweener_Misc.Loops(elements.random, LoopType.Incremental)
 							);
 
 						break;
@@ -552,7 +552,7 @@ namespace Telretor.Application.Misc
 
 									elements.plate.SetRotation(-45, -10, 0);
 									// Plates get a random environment colour on each redraw.
-									elements.plate.SetColor(controller.environment.GetColor(Telretor.Tools.Math.Random(0.0, 1.0)));
+									elements.plate.SetColor(controller.environment.GetColor(Telretor.Math.Random(0.0, 1.0)));
 
 								break;
 							}
@@ -584,8 +584,8 @@ namespace Telretor.Application.Misc
 									elements.ball.SetTexture("Balls/" + item.index);
 
 									elements.ball.Sequence(
-										RotateBy(elements.ball, 3, 0, -100),
-										Loops(elements.ball, LoopType.Incremental)
+										Tweener_Rotate.RotateBy(elements.ball, 3, 0, -100, 0),
+										Tweener_Misc.Loops(elements.ball, LoopType.Incremental)
 									);
 								break;
 								case Item.Type.PLATE :
@@ -595,12 +595,12 @@ namespace Telretor.Application.Misc
 									elements.plate.SetTexture("Plates/" + item.index);
 
 									elements.plate.SetRotation(-45, -60, 0);
-									elements.plate.SetColor(controller.environment.GetColor(Telretor.Tools.Math.Random(0.0, 1.0)));
+									elements.plate.SetColor(controller.environment.GetColor(Telretor.Math.Random(0.0, 1.0)));
 
 									elements.plate.Sequence(
-										Rotate(elements.plate, 3, -45,  60, 0),
-										Rotate(elements.plate, 3, -45, -60, 0),
-										Loops(elements.plate)
+										Tweener_Rotate.Rotate(elements.plate, 3, -45,  60, 0),
+										Tweener_Rotate.Rotate(elements.plate, 3, -45, -60, 0),
+										Tweener_Misc.Loops(elements.plate)
 									);
 								break;
 							}

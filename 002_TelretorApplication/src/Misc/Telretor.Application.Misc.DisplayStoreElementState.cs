@@ -1,7 +1,6 @@
 namespace Telretor.Application.Misc {
 	using Telretor.Application.Entities;
 	using Telretor.Entities;
-	using Telretor.Behaviours;
 	using UnityEngine;
 	using UnityEngine.UI;
 

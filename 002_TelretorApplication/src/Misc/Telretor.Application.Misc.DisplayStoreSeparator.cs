@@ -1,6 +1,5 @@
 namespace Telretor.Application.Misc {
 	using Telretor.Entities;
-	using Telretor.Behaviours;
 	using UnityEngine;
 	using UnityEngine.UI;
 	using System;

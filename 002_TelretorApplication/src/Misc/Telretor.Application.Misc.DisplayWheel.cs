@@ -1,12 +1,12 @@
 namespace Telretor.Application.Misc {
 	using Telretor.Application.Entities;
 	using Telretor.Entities;
-	using Telretor.Behaviours;
 	using Telretor.Audio;
 	using UnityEngine;
 	using UnityEngine.UI;
 	using DG.Tweening;
 	using System;
+	using Math = Telretor.Math;
 	using System.Collections.Generic;
 
 	public class DisplayWheel : Telretor.Application.Entities.Entity {
@@ -44,8 +44,8 @@ namespace Telretor.Application.Misc {
 
 			// Spawns one particle per second, looping for as long as this wheel exists.
 			Sequence(
-				Delay(1),
-				Finish(() => {
+				this.Delay(1),
+				this.Finish(() => {
 					WheelParticle particle = (WheelParticle)controller.elements.wheelParticle.Create();
 
 					// The angle is in degrees but is passed straight to Cos and Sin; the result is
@@ -78,7 +78,7 @@ namespace Telretor.Application.Misc {
 						)
 					);
 				}),
-				Loops()
+				this.Loops()
 			);
 			// Scans every GameObject in the scene, inactive children included, and replaces the
 			// exact label texts "BALL" and "BLOCK".

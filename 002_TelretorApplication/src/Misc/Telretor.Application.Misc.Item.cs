@@ -1,5 +1,4 @@
 namespace Telretor.Application.Misc {
-	using Telretor.Behaviours;
 	using System;
 	using UnityEngine;
 
@@ -16,7 +15,7 @@ namespace Telretor.Application.Misc {
 		public int update;
 
 		public enum Action {
-			NONE, RANDOM, FACEBOOK, INSTAGRAM, TWITTER, YOUTUBE
+			NONE, RANDOM, FACEBOOK, INSTAGRAM, TWITTER, YOUTUBE, CLOSED
 		}
 
 		public enum State {

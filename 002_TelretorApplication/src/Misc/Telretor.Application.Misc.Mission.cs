@@ -1,6 +1,6 @@
 namespace Telretor.Application.Misc {
-	using Telretor.Behaviours;
 	using System;
+	using Math = Telretor.Math;
 	using UnityEngine;
 
 	public class Mission {

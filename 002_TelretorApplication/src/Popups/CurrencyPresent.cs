@@ -1,7 +1,5 @@
 namespace Telretor.Application.Popups
 {
-	using Telretor.Application.Elements;
-	using Telretor.Application.Types;
 	using Telretor.Entities;
 
 	using DG.Tweening;

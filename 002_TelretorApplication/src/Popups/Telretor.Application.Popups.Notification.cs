@@ -1,6 +1,5 @@
 namespace Telretor.Application.Popups {
 	using Telretor.Popups;
-	using Telretor.Behaviours;
 	using UnityEngine;
 	using UnityEngine.UI;
 	using DG.Tweening;
@@ -13,13 +12,13 @@ namespace Telretor.Application.Popups {
 			Create (true);
 			// Starts 100 above its rest point and drops 150 with an elastic bounce, then holds for
 			// one second before hiding.
-			SetPosition(0, 100);
+			this.SetPosition(0, 100);
 
 			Spawn(
 				Sequence(
-					Move(0.6f, 0, -150, 0).SetEase(Ease.OutElastic, 0f, 0.6f),
-				  	Delay(1),
-					Finish(() => {
+					this.Move(0.6f, 0, -150, 0).SetEase(Ease.OutElastic, 0f, 0.6f),
+				  	this.Delay(1),
+					this.Finish(() => {
 						OnShow();
 						Hide();
 					})
@@ -34,8 +33,8 @@ namespace Telretor.Application.Popups {
 			StopTweens(false);
 			Spawn(
 				Sequence(
-				  	Move(0.4f, 0, 100, 0).SetEase(Ease.InElastic, 0f, 0.6f),
-					Finish(() => {
+				  	this.Move(0.4f, 0, 100, 0).SetEase(Ease.InElastic, 0f, 0.6f),
+					this.Finish(() => {
 						OnHide();
 						Destroy(true);
 					})

@@ -241,9 +241,9 @@ namespace Telretor.Application.Popups
 		/// </summary>
 		public void patchUI()
 		{
-			texts.title1.GetComponentInChildren<Entities.Text>().SetText("新的球球！");
-			texts.title2.GetComponentInChildren<Entities.Text>().SetText("新的块块！");
-			buttons.close.GetComponentInChildren<Entities.Text>().SetText("好的！");
+			texts.title1.GetComponentInChildren<Telretor.Entities.Text>().SetText("新的球球！");
+			texts.title2.GetComponentInChildren<Telretor.Entities.Text>().SetText("新的块块！");
+			buttons.close.GetComponentInChildren<Telretor.Entities.Text>().SetText("好的！");
 		}
 	}
 }

@@ -3,9 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 using Telretor;
 using Telretor.Entities;
-using Telretor.Kit;
-using Telretor.Kit.Runtime;
-using Telretor.Env;
 using Telretor.Platform;
 using Telretor.Application.Misc;
 
@@ -333,7 +330,7 @@ namespace Telretor.Application.Screens
                         )
                     );
             }
-            else if (Telretor.Kit.Math.Probably(50) && controller.controllers.store.GetCurrencyItemsCount(Item.Type.BALL, true) > 0)
+            else if (Telretor.Math.Probably(50) && controller.controllers.store.GetCurrencyItemsCount(Item.Type.BALL, true) > 0)
             {
                 buttons.unlock1.Create(true);
                 buttons.unlock1.GetComponentInChildren<Telretor.Entities.Text>().SetText("解锁新球");
@@ -351,7 +348,7 @@ namespace Telretor.Application.Screens
                         )
                     );
             }
-            else if (Telretor.Kit.Math.Probably(50) && controller.controllers.store.GetCurrencyItemsCount(Item.Type.PLATE, true) > 0)
+            else if (Telretor.Math.Probably(50) && controller.controllers.store.GetCurrencyItemsCount(Item.Type.PLATE, true) > 0)
             {
                 buttons.unlock2.Create(true);
                 buttons.unlock2.GetComponentInChildren<Telretor.Entities.Text>().SetText("解锁新块");
@@ -407,7 +404,7 @@ namespace Telretor.Application.Screens
             }
 
             // random external button
-            int random = Telretor.Kit.Math.Random(0, 2);
+            int random = Telretor.Math.Random(0, 2);
 
             switch (random)
             {

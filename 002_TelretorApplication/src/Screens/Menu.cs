@@ -2,12 +2,9 @@ using System;
 using UnityEngine;
 using System.Threading;
 using Telretor.Application;
-using Telretor.Application.Dialogs;
-using Telretor.Application.Notifications;
 using Telretor.Application.Screens;
 using Telretor.Audio;
 using Telretor.Entities;
-using Telretor.Locales;
 using Telretor.Platform;
 using Telretor.Screens;
 using DG.Tweening;
@@ -31,6 +28,11 @@ namespace Telretor.Application.Screens
 			public Button facebook;
 			public Button twitter;
 			public Button instagram;
+		};
+
+		[Serializable]
+		public struct Texts
+		{
 		};
 
 		[Header ("Menu references")]
@@ -312,7 +314,7 @@ namespace Telretor.Application.Screens
 
 			// The start label is overwritten with this fixed text on every showing, replacing
 			// whatever text the button already holds.
-			buttons.start.gameObject.GetComponentInChildren<Entities.Text> ().SetText ("开始游戏");
+			buttons.start.gameObject.GetComponentInChildren<Telretor.Entities.Text> ().SetText ("开始游戏");
 
 
 			// Both counters go up once per showing of the menu.

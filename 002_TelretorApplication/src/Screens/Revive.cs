@@ -4,10 +4,7 @@ namespace Telretor.Application.Screens {
 	using DG.Tweening.Core;
 	using DG.Tweening.Plugins.Options;
 	using UnityEngine;
-	using UITweener = Telretor.Entities.Tweener.UITweener;
-	using Telretor.Entities.Tweener;
 	using Telretor.Audio;
-	using Telretor.Persistence;
 	using Telretor.Platform;
 	using Telretor.Application.Misc;
 	
@@ -193,7 +190,7 @@ namespace Telretor.Application.Screens {
 			Sound.Stop(audio.revive);
 			// The 0.3 s wait lets the 0.1 s action delay and its 0.2 s exit animation finish
 			// before the screen tears itself down.
-			Sequence (Delay (0.3), Finish (() => {
+			Sequence (this.Delay (0.3), this.Finish (() => {
 				OnHide();
 				Destroy(true);
 			}));

@@ -3,8 +3,6 @@ namespace Telretor.Application.Screens {
 	using DG.Tweening.Core;
 	using DG.Tweening.Plugins.Options;
 	using UnityEngine;
-	using UITweener = Telretor.Entities.Tweener.UITweener;
-	using Telretor.Entities.Tweener;
 	using Telretor.Application.Misc;
 	
 	/// <summary>

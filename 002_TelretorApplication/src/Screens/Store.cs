@@ -4,11 +4,8 @@ namespace Telretor.Application.Screens {
 	using DG.Tweening.Core;
 	using DG.Tweening.Plugins.Options;
 	using UnityEngine;
-	using UITweener = Telretor.Entities.Tweener.UITweener;
 	using Telretor.Audio;
-	using Telretor.Entities.Tweener;
 	using Telretor.Platform;
-	using Telretor.Persistence;
 	using Telretor.Application.Misc;
 	
 	/// <summary>

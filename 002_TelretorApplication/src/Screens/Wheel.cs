@@ -4,6 +4,7 @@ namespace Telretor.Application.Screens
     using UnityEngine;
     using DG.Tweening;
     using Entities;
+    using Telretor.Entities;
     using Misc;
     using Platform;
 

@@ -40,6 +40,11 @@ namespace Telretor.Application.Screens
             public Button close;
         }
 
+        [Serializable]
+        public struct Texts
+        {
+        }
+
         // Callbacks ------------------------------------------------------------------------------
 
         protected override void OnCreate()

@@ -19,6 +19,18 @@ namespace Telretor.Application.Screens
         public Buttons buttons;
         public Texts texts;
 
+        // Structures -----------------------------------------------------------------------------
+
+        [System.Serializable]
+        public struct Buttons
+        {
+        }
+
+        [System.Serializable]
+        public struct Texts
+        {
+        }
+
         // Callbacks ------------------------------------------------------------------------------
 
         public override void OnShow()

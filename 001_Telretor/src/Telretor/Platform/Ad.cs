@@ -42,12 +42,21 @@ namespace Telretor.Platform
             INTERSTITIAL,
             INCENTIVIZED,
             VIDEO,
+
+            BANNER_SCREEN_LEFT,
+            VIDEO_REWARDED,
+            REWARDED_CURRENCY,
+            WHEEL,
+            VIDEO_REWARD,
+            APPLICATION,
         }
 
         public enum State
         {
             ENABLE,
-            DISABLE
+            DISABLE,
+            NONE,
+            REWARD
         }
 
         public enum DisplaySettings

@@ -84,7 +84,7 @@ namespace Telretor.Application.Misc.Buttons
 		protected virtual void OnNormal()
 		{
 			StopTweens();
-			Spawn(Sequence(Scale(0.2, 1.0)), Sequence(Color(0.2, 1.0, 1.0, 1.0, 1.0)), Sequence(Fade(0.2, 1.0)));
+			Spawn(Sequence(this.Scale(0.2, 1.0)), Sequence(this.Color(0.2, 1.0, 1.0, 1.0, 1.0)), Sequence(this.Fade(0.2, 1.0)));
 			text1.Create(true);
 			text1.SetScale(0.0);
 			text1.SetFade(0.0);
@@ -97,32 +97,32 @@ namespace Telretor.Application.Misc.Buttons
 
 		protected virtual void OnActive()
 		{
-			SetScale(1.0);
-			SetColor(1.0, 1.0, 1.0, 1.0);
+			this.SetScale(1.0);
+			this.SetColor(1.0, 1.0, 1.0, 1.0);
 			// Three beats with growing vibration and sound, then a 2 second pause, repeated;
 			// feedback plays only while the controller is in FINISH.
-			Spawn(Sequence(Scale(0.1, 1.3), Finish(delegate
+			Spawn(Sequence(this.Scale(0.1, 1.3), this.Finish(delegate
 			{
 				if (controller.state == Controller.State.FINISH)
 				{
 					Vibration.Vibrate(Vibration.Style.PEEK);
 					Telretor.Audio.Sound.Play(audio.active1);
 				}
-			}), Scale(0.1, 1.0), Scale(0.1, 1.3), Finish(delegate
+			}), this.Scale(0.1, 1.0), this.Scale(0.1, 1.3), this.Finish(delegate
 			{
 				if (controller.state == Controller.State.FINISH)
 				{
 					Vibration.Vibrate(Vibration.Style.POP);
 					Telretor.Audio.Sound.Play(audio.active2);
 				}
-			}), Scale(0.1, 1.0), Scale(0.1, 1.3), Finish(delegate
+			}), this.Scale(0.1, 1.0), this.Scale(0.1, 1.3), this.Finish(delegate
 			{
 				if (controller.state == Controller.State.FINISH)
 				{
 					Vibration.Vibrate(Vibration.Style.HEAVY);
 					Telretor.Audio.Sound.Play(audio.active3);
 				}
-			}), Scale(0.1, 1.0), Delay(2.0), Loops()), Sequence(Fade(0.1, 0.5), Fade(0.1, 1.0), Fade(0.1, 0.5), Fade(0.1, 1.0), Fade(0.1, 0.5), Fade(0.1, 1.0), Delay(2.0), Loops()));
+			}), this.Scale(0.1, 1.0), this.Delay(2.0), this.Loops()), Sequence(this.Fade(0.1, 0.5), this.Fade(0.1, 1.0), this.Fade(0.1, 0.5), this.Fade(0.1, 1.0), this.Fade(0.1, 0.5), this.Fade(0.1, 1.0), this.Delay(2.0), this.Loops()));
 			text2.Create(true);
 			text2.SetScale(0.0);
 			text2.SetFade(0.0);
@@ -143,7 +143,7 @@ namespace Telretor.Application.Misc.Buttons
 			switch (state)
 			{
 			case State.NORMAL:
-				Sequence(MoveBy(0.1, 10.0, 0.0).SetEase(Ease.InSine), MoveBy(0.1, -20.0, 0.0).SetEase(Ease.InSine), MoveBy(0.1, 20.0, 0.0).SetEase(Ease.InSine), MoveBy(0.1, -10.0, 0.0).SetEase(Ease.InSine));
+				Sequence(this.MoveBy(0.1, 10.0, 0.0).SetEase(Ease.InSine), this.MoveBy(0.1, -20.0, 0.0).SetEase(Ease.InSine), this.MoveBy(0.1, 20.0, 0.0).SetEase(Ease.InSine), this.MoveBy(0.1, -10.0, 0.0).SetEase(Ease.InSine));
 				break;
 			case State.ACTIVE:
 				// The next cooldown is started before the reward popup, so the gift cannot be

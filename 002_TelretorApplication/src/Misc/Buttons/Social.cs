@@ -49,7 +49,7 @@ namespace Telretor.Application.Misc.Buttons
 				})));
 				// The flag is saved and the popup shown after 0.5 s, while the badge hide
 				// animation is running.
-				Sequence(Delay(0.5), Finish(delegate
+				Sequence(this.Delay(0.5), this.Finish(delegate
 				{
 					Storage.SetBool(index, true);
 					controller.popups.currency.promotion.Show(50);
