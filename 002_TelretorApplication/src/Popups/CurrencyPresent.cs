@@ -239,8 +239,8 @@ namespace Telretor.Application.Popups
 		/// </summary>
 		public void patchUI()
 		{
-			this.buttons.action.GetComponentInChildren<Text>().SetText("再来一次");
-			this.buttons.close.GetComponentInChildren<Text>().SetText("返回");
+			this.buttons.action.GetComponentInChildren<Text>(true).SetText("再来一次");
+			this.buttons.close.GetComponentInChildren<Text>(true).SetText("返回");
 		}
 	};
 }

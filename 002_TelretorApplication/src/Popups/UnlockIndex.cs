@@ -241,8 +241,8 @@ namespace Telretor.Application.Popups
 		/// </summary>
 		public void patchUI()
 		{
-			texts.title1.GetComponentInChildren<Telretor.Entities.Text>().SetText("新的球球！");
-			texts.title2.GetComponentInChildren<Telretor.Entities.Text>().SetText("新的块块！");
+			texts.title1.GetComponentInChildren<Telretor.Entities.Text>(true).SetText("新的球球！");
+			texts.title2.GetComponentInChildren<Telretor.Entities.Text>(true).SetText("新的块块！");
 			buttons.close.GetComponentInChildren<Telretor.Entities.Text>().SetText("好的！");
 		}
 	}

@@ -975,15 +975,15 @@ namespace Telretor.Application.Screens
             buttons.facebook.gameObject.SetActive(false);
             buttons.instagram.gameObject.SetActive(false);
             buttons.twitter.gameObject.SetActive(false);
-            buttons.rate.GetComponentInChildren<Telretor.Entities.Text>().SetText("返回");
+            buttons.rate.GetComponentInChildren<Telretor.Entities.Text>(true).SetText("返回");
             buttons.share.gameObject.SetActive(false);
             buttons.share1.gameObject.SetActive(false);
             application.gameObject.SetActive(false);
 
             buttons.restart.GetComponentInChildren<Telretor.Entities.Text>().SetText("再来一次");
-            buttons.unlock1.GetComponentInChildren<Telretor.Entities.Text>().SetText("解锁新球");
-            buttons.unlock2.GetComponentInChildren<Telretor.Entities.Text>().SetText("解锁新块");
-            buttons.wheel.GetComponentInChildren<Telretor.Entities.Text>().SetText("转盘");
+            buttons.unlock1.GetComponentInChildren<Telretor.Entities.Text>(true).SetText("解锁新球");
+            buttons.unlock2.GetComponentInChildren<Telretor.Entities.Text>(true).SetText("解锁新块");
+            buttons.wheel.GetComponentInChildren<Telretor.Entities.Text>(true).SetText("转盘");
 
             // TEXT
             //搜索文本

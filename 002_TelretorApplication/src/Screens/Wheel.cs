@@ -432,8 +432,8 @@ namespace Telretor.Application.Screens
         public void patchUI()
         {
             texts.title.GetComponentInChildren<Text>().SetText("转盘");
-            buttons.action1.GetComponentInChildren<Text>().SetText("开始");
-            buttons.action2.GetComponentInChildren<Text>().SetText("再来一次");
+            buttons.action1.GetComponentInChildren<Text>(true).SetText("开始");
+            buttons.action2.GetComponentInChildren<Text>(true).SetText("再来一次");
         }
     }
 }
