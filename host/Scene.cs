@@ -16,6 +16,7 @@ using UnityEngine.Events;
 using Button = Telretor.Entities.Button;
 using Generator = Telretor.Application.Generators.Plate;
 using Object = UnityEngine.Object;
+using Social = Telretor.Application.Misc.Buttons.Social;
 using Text = Telretor.Entities.Text;
 
 namespace Host
@@ -36,6 +37,8 @@ namespace Host
 			["Promotion.element3"] = typeof(DisplayPromotionElement), ["Promotion.element4"] = typeof(DisplayPromotionElement),
 			["Promotion.element5"] = typeof(DisplayPromotionElement), ["Promotion.element6"] = typeof(DisplayPromotionElement),
 			["Promotion.element7"] = typeof(DisplayPromotionElement),
+			["Menu.buttons.facebook"] = typeof(Social), ["Menu.buttons.twitter"] = typeof(Social), ["Menu.buttons.instagram"] = typeof(Social),
+			["Finish.buttons.facebook"] = typeof(Social), ["Finish.buttons.twitter"] = typeof(Social), ["Finish.buttons.instagram"] = typeof(Social),
 		};
 
 		/// <summary>Text templates other than "^1".</summary>
@@ -54,7 +57,7 @@ namespace Host
 			"Store.buttons.section1", "Store.buttons.section2", "More.buttons.sound", "More.buttons.music", "More.texts.sound", "More.texts.music",
 			"CurrencyPromotion.texts.currency", "CurrencyPresent.texts.currency", "CurrencyMission.text", "DisplayScore.icon", "DisplayScore.text",
 			"DisplayScoreShare.icon", "DisplayScoreShare.text", "DisplayStoreSeparator.texts.name", "DisplayStoreSeparator.texts.count",
-			"DisplayStoreElementState.text", "DisplayWheelCounter.text",
+			"DisplayStoreElementState.text", "DisplayWheelCounter.text", "Controller.frames", "Controller.version",
 		};
 
 		/// <summary>Click handlers that do not follow the OnName convention.</summary>
@@ -66,7 +69,7 @@ namespace Host
 			("decoration1", typeof(Decoration), null, default, false), ("decoration2", typeof(Decoration), null, default, false),
 			("decoration3", typeof(Decoration), null, default, false), ("decoration4", typeof(Decoration), null, default, false),
 			("plate", typeof(Plate), "PLATE", default, false), ("boost", typeof(Boost), "BOOST", new Vector3(6, 80, 2), true),
-			("coin", typeof(Coin), "COIN", Vector3.one, true), ("trampoline", typeof(Trampoline), "TRAMPOLINE", new Vector3(4, 1, 4), false),
+			("coin", typeof(Coin), "COIN", new Vector3(1, 4, 1), true), ("trampoline", typeof(Trampoline), "TRAMPOLINE", new Vector3(4, 1, 4), false),
 			("characterDecoration1", typeof(CharacterDecoration1), null, default, false), ("characterDecoration2", typeof(CharacterDecoration2), null, default, false),
 			("characterDecoration3", typeof(CharacterDecoration3), null, default, false), ("currency", typeof(Node), null, default, false),
 			("wheelParticle", typeof(WheelParticle), null, default, false),
@@ -110,6 +113,19 @@ namespace Host
 			// The camera rig: the main and share cameras hang under the node that follows the ball.
 			controller.cameras.main.transform.SetParent(controller.cameras.parent.transform, false);
 			controller.cameras.share.transform.SetParent(controller.cameras.parent.transform, false);
+
+			// The framework's camera parts sit on the main camera: bloom on, blur and grayscale off until raised, and
+			// culling that keeps the far course drawn. Its frame counter and version label are text objects of their own.
+			GameObject camera = controller.cameras.main.gameObject;
+			Telretor.Post.Bloom bloom = camera.AddComponent<Telretor.Post.Bloom>();
+			bloom.intensity = 1;
+			bloom.threshhold = 0.5f;
+			bloom.blur = 0.5f;
+			camera.AddComponent<Telretor.Post.Blur>();
+			camera.AddComponent<Telretor.Post.Grayscale>();
+			camera.AddComponent<Culling>();
+			Child(controller, "frames", typeof(ComponentFrames), 1);
+			Child(controller, "version", typeof(ComponentVersion), 1);
 
 			// The ball: a rigid body with a box, and its trail content beside it (content follows it without turning).
 			Character character = controller.character;
@@ -162,6 +178,9 @@ namespace Host
 			// The settings screen hides its social buttons by these names.
 			foreach (string social in new[] { "facebook", "twitter", "instagram" })
 				((Button)Field(controller.screens.more.buttons, social)).name = "button." + social;
+			// The menu's and the results' social buttons carry a one-time reward badge, one key a network.
+			foreach (string social in new[] { "facebook", "twitter", "instagram" })
+				((Social)Field(controller.screens.menu.buttons, social)).index = ((Social)Field(controller.screens.finish.buttons, social)).index = "social." + social;
 
 			foreach (var p in prefabs)
 			{
@@ -179,6 +198,9 @@ namespace Host
 			Event(touch, "pointerUp").AddListener(control.OnPointerUp);
 
 			Player.EndLoad();
+			// The store lays out its tiles at load; each is named after its item (e.g. ball3, plate1) for clicks.
+			foreach (DisplayStoreElement tile in store.elements.GetElements())
+				names[tile.gameObject] = tile.GetItem().type.ToString().ToLower() + tile.GetItem().index;
 			return controller;
 		}
 
@@ -240,7 +262,7 @@ namespace Host
 			if (c is Text text)
 			{
 				text.parameter = templates.TryGetValue(key, out string template) ? template : "^1";
-				go.AddComponent<UnityEngine.UI.Text>().text = field == "text" ? owner.name : field;
+				go.AddComponent<UnityEngine.UI.Text>().text = template != null && !template.Contains('^') ? template : field == "text" ? owner.name : field;
 			}
 			else if (c is Node)
 				go.AddComponent(ui ? typeof(UnityEngine.UI.Image) : typeof(MeshRenderer));

@@ -16,11 +16,12 @@ namespace Telretor.Application.Generators
 		protected Vector3 position;
 
 		/// <summary>
-		/// Clears the course and moves the cursor back to the start.
+		/// Clears the course, ends the streak run on it and moves the cursor back to the start.
 		/// </summary>
 		public virtual void OnMenu()
 		{
 			controller.elements.Clear();
+			controller.controllers.streak.Reset();
 			Reset();
 		}
 
