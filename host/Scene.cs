@@ -28,7 +28,7 @@ namespace Host
 		/// <summary>Fields (owner type.field) that hold a more specific part than their type, or get one more component.</summary>
 		static readonly Dictionary<string, Type> parts = new Dictionary<string, Type>
 		{
-			["Wheel.counter"] = typeof(DisplayWheelCounter), ["Finish.buttons.present"] = typeof(Present),
+			["Wheel.counter"] = typeof(DisplayWheelCounter), ["Finish.buttons.present"] = typeof(Present), ["Finish.missions"] = typeof(DisplayMission),
 			["Menu.score"] = typeof(DisplayScore), ["Finish.score"] = typeof(DisplayScore), ["Revive.score"] = typeof(DisplayScore),
 			["Controller.cameras.main"] = typeof(Camera), ["Controller.cameras.share"] = typeof(Camera),
 			["Character.streakAnimation1"] = typeof(ParticleSystem), ["Character.streakAnimation2"] = typeof(ParticleSystem),
@@ -45,7 +45,7 @@ namespace Host
 		static readonly Dictionary<string, string> templates = new Dictionary<string, string>
 		{
 			["Present.text1"] = "NEXT IN ^1:^2", ["Present.text2"] = "FREE GIFT", ["DisplayWheelCounter.text"] = "NEXT IN ^1:^2:^3",
-			["DisplayStoreSeparator.texts.count"] = "^1/^2", ["DisplayScore.text"] = "BEST ^1", ["DisplayScoreShare.text"] = "BEST ^1",
+			["DisplayStoreSeparator.texts.count"] = "^1/^2", ["DisplayMission.progress"] = "^1/^2", ["DisplayScore.text"] = "BEST ^1", ["DisplayScoreShare.text"] = "BEST ^1",
 			["Counter.texts.time"] = "+^1", ["CurrencyPromotion.texts.currency"] = "+^1", ["CurrencyPresent.texts.currency"] = "+^1", ["CurrencyMission.text"] = "+^1",
 		};
 
@@ -55,7 +55,7 @@ namespace Host
 			"Controller.environment", "Controller.counter", "Controller.controllers.notifications", "Environment.parent",
 			"Controller.cameras.parent", "Controller.cameras.main", "Character.content", "Store.sectionContent1", "Store.sectionContent2",
 			"Store.buttons.section1", "Store.buttons.section2", "More.buttons.sound", "More.buttons.music", "More.texts.sound", "More.texts.music",
-			"CurrencyPromotion.texts.currency", "CurrencyPresent.texts.currency", "CurrencyMission.text", "DisplayScore.icon", "DisplayScore.text",
+			"CurrencyPromotion.texts.currency", "CurrencyPresent.texts.currency", "CurrencyMission.text", "DisplayScore.icon", "DisplayScore.text", "DisplayMission.description", "DisplayMission.progress",
 			"DisplayScoreShare.icon", "DisplayScoreShare.text", "DisplayStoreSeparator.texts.name", "DisplayStoreSeparator.texts.count",
 			"DisplayStoreElementState.text", "DisplayWheelCounter.text", "Controller.frames", "Controller.version",
 		};

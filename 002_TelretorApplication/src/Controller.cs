@@ -215,7 +215,6 @@ namespace Telretor.Application
 					break;
 				case State.GAME:
 					character.OnGame();
-					controllers.mission.OnGame();
 					control.OnGame();
 					counter.OnGame();
 					Platform.Ad.OnGame();
@@ -275,6 +274,13 @@ namespace Telretor.Application
 					control.OnPromotion();
 					counter.OnPromotion();
 					break;
+			}
+
+			// A round starts when play is entered from the menu or the results; GAME entered again
+			// after the tutorial (a pause, a revive, a restart) goes on with the same round.
+			if ((s == State.PREPARE || s == State.GAME) && (p == State.MENU || p == State.FINISH))
+			{
+				controllers.mission.OnGame();
 			}
 
 			state = s;

@@ -75,15 +75,21 @@ namespace Telretor.Tests
 		[Fact]
 		public void MissionAdvancesWithPlayAndPaysItsRewardOnceComplete()
 		{
-			LaunchWith(() => StoreMission(1, Mission.Type.GAMES, 2, 30));
+			LaunchWith(() => StoreMission(1, Mission.Type.GAMES, 3, 30));
 			Mission mission = controller.controllers.mission.GetCurrentMission();
-			Assert.Equal("进行 2 游戏", controller.controllers.mission.GetCurrentMissionDescription());
 
 			PlayRound();
 			Assert.Equal(Controller.State.FINISH, controller.state);
 			Assert.False(controller.popups.currency.mission.states.create);
-			Assert.Equal(1, mission.values.start);
 			Assert.Equal(0, Coins);
+			DisplayMission shown = (DisplayMission)controller.screens.finish.missions;
+			Assert.Equal("进行 3 游戏", Shown(shown.description));
+			Assert.Equal("1/3", Shown(shown.progress));
+
+			// A restarted round counts once, though it passes through the tutorial.
+			PlayRound("restart");
+			Assert.False(controller.popups.currency.mission.states.create);
+			Assert.Equal("2/3", Shown(shown.progress));
 
 			PlayRound("restart");
 			Assert.True(controller.popups.currency.mission.states.create);
@@ -278,17 +284,26 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
-		public void SocialButtonsAreHiddenByTheGameSoNoSocialRewardIsPaid()
+		public void SocialBadgePaysFiftyCoinsOnceThoughTheMenuHidesItsSocialButton()
 		{
-			// The menu and the results create their social buttons (with reward badges) and then deactivate them.
+			// The menu creates one social button with its reward badge, then hides it (this build shows no
+			// social networks): no player can tap it, so its taps are delivered as the event system would.
 			LaunchWith();
-			foreach (string name in new[] { "facebook", "twitter", "instagram" })
-				Assert.False(Commands.Click(name));
-			PlayRound();
-			foreach (string name in new[] { "facebook", "twitter", "instagram" })
-				Assert.False(Commands.Click(name));
+			Telretor.Application.Misc.Buttons.Social social = Array.Find(new[] { controller.screens.menu.buttons.facebook, controller.screens.menu.buttons.twitter, controller.screens.menu.buttons.instagram }, b => b.states.create) as Telretor.Application.Misc.Buttons.Social;
+			Assert.False(Commands.Click(social.name));
+			Assert.True(social.background.states.create);
+
+			social.OnPointerClick(null);
 			Wait(1);
-			Assert.Equal(0, Coins);
+			Assert.Equal(50, Coins);
+			Assert.Equal(50, Storage.GetInt("values.currency"));
+			Assert.True(Storage.GetBool(social.index));
+			Click("close");
+			Wait(1);
+
+			social.OnPointerClick(null);
+			Wait(1);
+			Assert.Equal(50, Coins);
 		}
 
 		[Fact]

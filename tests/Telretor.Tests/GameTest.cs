@@ -22,6 +22,11 @@ namespace Telretor.Tests
 		{
 			controller = Scene.Build(data);
 			prepare?.Invoke();
+			// Each launch is a new run of the program: the settings it reads once a run are read again.
+			Audio.Sound.state = (Audio.Sound.State)Storage.GetInt("states.sound");
+			Audio.Music.state = (Audio.Music.State)Storage.GetInt("states.music");
+			Vibration.state = (Vibration.State)Storage.GetInt("states.vibration");
+			Platform.Ad.state = (Platform.Ad.State)Storage.GetInt("states.ad");
 			Player.Frame();
 			return controller;
 		}

@@ -15,18 +15,8 @@ using Parameters = Telretor.Platform.Firebase.Parameters;
 
 namespace Telretor.Tests
 {
-	public class PlatformTests : GameTest, IDisposable
+	public class PlatformTests : GameTest
 	{
-		/// <summary>The switches and the ad state are static, as in Unity: each test leaves them as a fresh install has them.</summary>
-		public new void Dispose()
-		{
-			Sound.state = Sound.State.ENABLE;
-			Music.state = Music.State.ENABLE;
-			Vibration.state = Vibration.State.ENABLE;
-			Ad.state = Ad.State.ENABLE;
-			base.Dispose();
-		}
-
 		[Fact]
 		public void SettingsSwitchesToggleSaveAndSilenceSoundAndMusic()
 		{
