@@ -117,10 +117,11 @@ namespace Host
 			return null;
 		}
 
-		/// <summary>The game state, then each active screen and popup with its visible texts and buttons (active, not faded out or scaled to nothing).</summary>
+		/// <summary>The game state and the coins held, then each active screen and popup with its visible texts and buttons (active, not faded out or scaled to nothing).</summary>
 		public static void Show()
 		{
 			Console.WriteLine("state " + Scene.controller.state);
+			Console.WriteLine("coins " + Scene.controller.counter.values.currency);
 			foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
 			{
 				Component part = go.GetComponent<Telretor.Screens.Screen>() ?? (Component)go.GetComponent<Telretor.Popups.Popup>();
