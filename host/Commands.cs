@@ -117,7 +117,10 @@ namespace Host
 			return null;
 		}
 
-		/// <summary>The game state and the coins held, then each active screen and popup with its visible texts and buttons (active, not faded out or scaled to nothing).</summary>
+		/// <summary>
+		/// The game state and the coins held, then each active screen and popup with its visible texts and buttons (active,
+		/// not faded out or scaled to nothing), then the visible texts outside them (frame counter, version, coin counter).
+		/// </summary>
 		public static void Show()
 		{
 			Console.WriteLine("state " + Scene.controller.state);
@@ -138,6 +141,9 @@ namespace Host
 						Console.WriteLine("  button " + Name(button.gameObject, button.transform.parent.gameObject) + (label != null ? " [" + Value(label) + "]" : "") + (button.IsInteractable() ? "" : " (disabled)"));
 					}
 			}
+			foreach (Text text in Object.FindObjectsOfType<Text>())
+				if (Parent<Telretor.Screens.Screen>(text.gameObject) == null && Parent<Telretor.Popups.Popup>(text.gameObject) == null && Parent<Button>(text.gameObject) == null && Visible(text))
+					Console.WriteLine("text " + Name(text.gameObject, null) + ": " + Value(text));
 		}
 
 		/// <summary>The names the objects were built with, from below root down to the object (e.g. score/text).</summary>

@@ -57,7 +57,7 @@ namespace Host
 			"Store.buttons.section1", "Store.buttons.section2", "More.buttons.sound", "More.buttons.music", "More.texts.sound", "More.texts.music",
 			"CurrencyPromotion.texts.currency", "CurrencyPresent.texts.currency", "CurrencyMission.text", "DisplayScore.icon", "DisplayScore.text", "DisplayMission.description", "DisplayMission.progress",
 			"DisplayScoreShare.icon", "DisplayScoreShare.text", "DisplayStoreSeparator.texts.name", "DisplayStoreSeparator.texts.count",
-			"DisplayStoreElementState.text", "DisplayWheelCounter.text", "Controller.frames", "Controller.version",
+			"DisplayStoreElementState.text", "DisplayWheelCounter.text", "Controller.frames", "Controller.version", "Counter.currency", "Counter.texts.currency",
 		};
 
 		/// <summary>Click handlers that do not follow the OnName convention.</summary>

@@ -159,6 +159,22 @@ namespace Telretor.Application
 			cameras.main.ResumeTweens();
 		}
 
+		/// <summary>
+		/// A restored or already owned "noads" purchase disables ads, as buying it does.
+		/// </summary>
+		public override void OnPurchaseRestore(string parameter)
+		{
+			OnPurchaseReady(parameter);
+		}
+
+		public override void OnPurchaseReady(string parameter)
+		{
+			if (parameter == "noads")
+			{
+				Platform.Ad.Disable();
+			}
+		}
+
 		#endregion
 
 		#region States

@@ -332,7 +332,7 @@ namespace UnityEngine
 					Call(b, message);
 		}
 
-		/// <summary>One frame: fixed steps (FixedUpdate, physics, contact messages), Start, Update, coroutines, LateUpdate.</summary>
+		/// <summary>One frame: fixed steps (FixedUpdate, physics, contact messages), Start, Update, coroutines, LateUpdate, then each enabled camera renders.</summary>
 		internal static void Frame(float realSeconds)
 		{
 			Time.BeginFrame(realSeconds);
@@ -354,6 +354,9 @@ namespace UnityEngine
 			Run("Update");
 			TickCoroutines();
 			Run("LateUpdate");
+			foreach (Camera camera in Object.FindObjectsOfType<Camera>())
+				if (camera.enabled)
+					camera.Render();
 			Input.EndFrame();
 		}
 

@@ -80,10 +80,6 @@ namespace Telretor.Tests
 			Assert.False(process.states.create);
 			Assert.Equal(Ad.State.ENABLE, Ad.state);
 
-			more.OnRestore();
-			Wait(14.9);
-			Assert.True(Shake(more.buttons.restore, 1) > 5);
-
 			more.OnAd();
 			Wait(1.5);
 			GameObject.Find("Settings").SendMessage("native_OnPurchaseSuccess", "");
@@ -92,6 +88,30 @@ namespace Telretor.Tests
 			Assert.False(more.buttons.ad.IsInteractable());
 			Assert.Equal(0, Shake(more.buttons.ad, 15));
 			Assert.False(process.states.create);
+		}
+
+		[Fact]
+		public void RestoreRemovesAdsOnlyWhenBillingRestoresNoAds()
+		{
+			LaunchToMenu();
+			Click("more");
+			Wait(1);
+			More more = controller.screens.more;
+			GameObject settings = GameObject.Find("Settings");
+
+			more.OnRestore();
+			Wait(14.9);
+			Assert.True(Shake(more.buttons.restore, 1) > 5);
+			Assert.Equal(Ad.State.ENABLE, Ad.state);
+
+			// Only the test's own answers stand for billing: the restore succeeds and hands back the no-ads product.
+			more.OnRestore();
+			Wait(1.5);
+			settings.SendMessage("native_OnPurchaseRestoreSuccess", "");
+			settings.SendMessage("native_OnPurchaseRestore", UnityEngine.Application.identifier + ".noads");
+			Assert.Equal(Ad.State.DISABLE, Ad.state);
+			Assert.Equal((int)Ad.State.DISABLE, Storage.GetInt("states.ad"));
+			Assert.Equal(0, Shake(more.buttons.restore, 15));
 		}
 
 		[Fact]
@@ -245,22 +265,19 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
-		public void CameraEffectsRunWhenTheMainCameraRendersAndLabelsShowTheirText()
+		public void CameraEffectsRunEachFrameAndLabelsShowTheirText()
 		{
 			LaunchToMenu();
 			Assert.Equal("60", Shown(controller.GetComponentInChildren<ComponentFrames>()));
 			Assert.Equal("1.0", Shown(controller.GetComponentInChildren<ComponentVersion>()));
 
+			// The main camera renders once a frame, its effects with it.
 			Camera camera = controller.GetCamera();
 			Telretor.Post.Grayscale grayscale = camera.GetComponent<Telretor.Post.Grayscale>();
 			grayscale.Animate(0.5, 0.8);
 			camera.GetComponent<Telretor.Post.Blur>().radius = 0.5f;
 			Wait(1);
 			Assert.Equal(0.8f, grayscale.intensity);
-
-			// The round takes a picture of its start through the main camera.
-			StartRound();
-			Wait(1);
 			Assert.NotEqual(camera.worldToCameraMatrix, camera.cullingMatrix);
 			Material bloom = MaterialOf(camera.GetComponent<Telretor.Post.Bloom>());
 			Assert.Equal(new Vector4(0, 0, 0.5f, 2), bloom.GetVector("_Parameter"));
