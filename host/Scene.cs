@@ -175,12 +175,13 @@ namespace Host
 				day.text1.GetComponent<UnityEngine.UI.Text>().text = "DAY " + i;
 				day.text2.GetComponent<UnityEngine.UI.Text>().text = "TODAY";
 			}
-			// The settings screen hides its social buttons by these names.
+			// The settings screen hides its social buttons by these names; the menu's and the results' social buttons
+			// carry a one-time reward badge, one key a network.
 			foreach (string social in new[] { "facebook", "twitter", "instagram" })
+			{
 				((Button)Field(controller.screens.more.buttons, social)).name = "button." + social;
-			// The menu's and the results' social buttons carry a one-time reward badge, one key a network.
-			foreach (string social in new[] { "facebook", "twitter", "instagram" })
 				((Social)Field(controller.screens.menu.buttons, social)).index = ((Social)Field(controller.screens.finish.buttons, social)).index = "social." + social;
+			}
 
 			foreach (var p in prefabs)
 			{
