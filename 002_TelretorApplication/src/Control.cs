@@ -47,9 +47,9 @@ namespace Telretor.Application
 			base.OnCreate();
         }
 
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 		}
 
 		#endregion

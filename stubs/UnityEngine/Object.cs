@@ -34,6 +34,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Engine.Destroy(obj);
 		public static void Destroy(Object obj, float t) => Engine.Destroy(obj);
+		public static void DestroyImmediate(Object obj) => Engine.Destroy(obj);
 		/// <summary>There is only one scene, so this only keeps the object alive (as everything is).</summary>
 		public static void DontDestroyOnLoad(Object target) { }
 
@@ -100,6 +101,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
+			if (!typeof(Component).IsAssignableFrom(typeof(T)) && !typeof(T).IsInterface)
+				throw new ArgumentException("GetComponent: " + typeof(T).Name + " is neither a component nor an interface");
 			foreach (Component c in components)
 				if (c is T t)
 					return t;

@@ -216,6 +216,14 @@ namespace Telretor.Tests
 			Assert.Matches("^下次 (00:59:[0-9]{2}|01:00:00)$", Shown(((DisplayWheelCounter)controller.screens.wheel.counter).text));
 			Assert.False(controller.screens.wheel.buttons.action1.IsInteractable());
 
+			// Closed and opened again during the wait: no free spin.
+			int time = Storage.GetInt("wheel.time");
+			Click("close");
+			Wait(2);
+			Click("wheel");
+			Wait(7);
+			Assert.Equal((100, time), (Coins, Storage.GetInt("wheel.time")));
+
 			// The hour runs out while the wheel is open: the free spin is back.
 			Storage.SetInt("wheel.time", Times.Now() - 1);
 			Wait(2);
@@ -254,6 +262,16 @@ namespace Telretor.Tests
 			Assert.Equal(1, Storage.GetInt("promotion.index"));
 			Wait(1);
 			Assert.True(controller.screens.promotion.element1.GetComponent<Button>().IsInteractable());
+
+			// After day 7 the cycle starts again at day 1, and the next day is day 2.
+			Launch(() =>
+			{
+				Storage.SetInt("promotion.time", Times.Now() - Times.Hours(25));
+				Storage.SetInt("promotion.index", 7);
+			});
+			Assert.Equal(1, Storage.GetInt("promotion.index"));
+			Launch(() => Storage.SetInt("promotion.time", Times.Now() - Times.Hours(25)));
+			Assert.Equal(2, Storage.GetInt("promotion.index"));
 		}
 
 		[Fact]
@@ -293,13 +311,16 @@ namespace Telretor.Tests
 			Assert.False(Commands.Click(social.name));
 			Assert.True(social.background.states.create);
 
+			// A second tap while the badge hides, then a quick close: the reward is paid once.
 			social.OnPointerClick(null);
+			Wait(0.55);
+			Assert.Equal(50, Coins);
+			Assert.True(Storage.GetBool(social.index));
+			social.OnPointerClick(null);
+			Click("close");
 			Wait(1);
 			Assert.Equal(50, Coins);
 			Assert.Equal(50, Storage.GetInt("values.currency"));
-			Assert.True(Storage.GetBool(social.index));
-			Click("close");
-			Wait(1);
 
 			social.OnPointerClick(null);
 			Wait(1);

@@ -284,6 +284,11 @@ namespace Telretor.Tests
 			Assert.NotNull(bloom.GetTexture("_Bloom"));
 			Assert.Equal(0.5f, MaterialOf(camera.GetComponent<Telretor.Post.Blur>()).GetFloat("radius"));
 			Assert.Equal(0.8f, MaterialOf(grayscale).GetFloat("intensity"));
+
+			// A threshold of 1 or more, which the inspector allows, still gives a positive finite boost.
+			camera.GetComponent<Telretor.Post.Bloom>().threshhold = 1;
+			Wait(0.1);
+			Assert.InRange(bloom.GetVector("_Parameter").w, 1, 1000);
 		}
 
 		static string Shown(Telretor.Entities.Text text) => text.GetComponent<UnityEngine.UI.Text>().text;

@@ -90,6 +90,13 @@ namespace Telretor.Tests
 			Assert.False(controller.screens.prepare.gameObject.activeSelf);
 			Assert.True(controller.counter.values.score.current > 0);
 			Assert.Equal(controller.counter.values.score.current.ToString(), Shown(controller.screens.game.texts.score));
+
+			// The course laid far ahead: the row after a run of trampolines steps on from the last one.
+			controller.generator.distance = 100000;
+			Wait(2.5);
+			Vector3[] trampolines = controller.elements.trampoline.GetElements().Where(t => t.states.create).Select(t => t.transform.position).ToArray();
+			Assert.NotEmpty(trampolines);
+			Assert.DoesNotContain(controller.elements.plate.GetElements(), p => p.states.create && trampolines.Any(t => t.y == p.transform.position.y && t.z == p.transform.position.z));
 		}
 
 		/// <summary>

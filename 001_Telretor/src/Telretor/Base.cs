@@ -49,8 +49,8 @@ namespace Telretor
             components.rigidBody = gameObject.GetComponent<Rigidbody>();
             components.rigidBody2d = gameObject.GetComponent<Rigidbody2D>();
             components.renderer = gameObject.GetComponent<Renderer>();
-            // Material is not a component, so this lookup never finds anything here.
-            components.material = gameObject.GetComponent<Material>();
+            // Material is not a component: it is the renderer's shared material, if any.
+            components.material = components.renderer != null ? components.renderer.sharedMaterial : null;
             components.button = gameObject.GetComponent<UnityEngine.UI.Button>();
         }
 

@@ -46,6 +46,13 @@ namespace Telretor
 				material = new Material(Shader.Find("Telretor/PostProcessing/Bloom"));
 			}
 
+			protected void OnDestroy()
+			{
+				DestroyImmediate(renderTexture1);
+				DestroyImmediate(renderTexture2);
+				DestroyImmediate(material);
+			}
+
 			protected void OnRenderImage(RenderTexture source, RenderTexture destination)
 			{
 				// Zero intensity copies the frame unchanged and skips all passes.
@@ -55,9 +62,9 @@ namespace Telretor
 					return;
 				}
                 
-				// The last component is intensity/(1 - threshold); a threshold of exactly 1
-				// divides by zero, and above 1 the value turns negative.
-				material.SetVector("_Parameter", new Vector4(0, 0, threshhold, intensity / (1.0f - threshhold)));
+				// The last component is intensity/(1 - threshold), with 1 - threshold kept at 0.01 or
+				// more, so a threshold of 1 or above neither divides by zero nor turns it negative.
+				material.SetVector("_Parameter", new Vector4(0, 0, threshhold, intensity / Mathf.Max(1.0f - threshhold, 0.01f)));
 
 				// Texel sizes are of the full-size source, used for the 1.5-texel diagonal offsets
 				// in the downsample pass.
@@ -133,6 +140,11 @@ namespace Telretor
 				material = new Material(Shader.Find("Telretor/PostProcessing/Blur"));
 			}
 
+			protected void OnDestroy()
+			{
+				DestroyImmediate(material);
+			}
+
 			protected void OnRenderImage(RenderTexture source, RenderTexture destination)
 			{
 				// Zero radius copies the frame and skips the shader.
@@ -170,6 +182,11 @@ namespace Telretor
 			protected void Awake()
 			{
 				material = new Material(Shader.Find("Telretor/PostProcessing/Grayscale"));
+			}
+
+			protected void OnDestroy()
+			{
+				DestroyImmediate(material);
 			}
 
 			protected void OnRenderImage(RenderTexture source, RenderTexture destination)

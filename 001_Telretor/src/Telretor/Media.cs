@@ -267,7 +267,7 @@ namespace Telretor
 
 				RenderTexture.active = texture;
 
-				if (screenshotBuffer == null)
+				if (screenshotBuffer == null || screenshotBuffer.width != texture.width || screenshotBuffer.height != texture.height)
 				{
 					screenshotBuffer = new Texture2D(texture.width, texture.height);
 				}

@@ -82,7 +82,7 @@ namespace Telretor
 
         /// <summary>
         /// With action false, it always runs, even on a node that was never created, which lets
-        /// Start hide fresh objects. It skips tween stopping and OnDestroy.
+        /// Start hide fresh objects. It skips tween stopping and OnDestroyed.
         /// </summary>
         public void Destroy(bool action = true)
         {
@@ -102,7 +102,7 @@ namespace Telretor
                 {
                     StopTweens(true);
 
-                    OnDestroy();
+                    OnDestroyed();
                 }
             }
         }
@@ -115,7 +115,7 @@ namespace Telretor
         {
         }
 
-        protected virtual void OnDestroy()
+        protected virtual void OnDestroyed()
         {
         }
 

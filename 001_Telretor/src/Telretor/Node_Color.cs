@@ -123,7 +123,11 @@ namespace Telretor
         /// </summary>
         public static float GetFade(this Node node)
         {
-            if(node.GetComponents().spriteRenderer)
+            if(node.GetComponents().canvasRenderer)
+            {
+                return GetFade(node, node.GetComponents().canvasRenderer);
+            }
+            else if(node.GetComponents().spriteRenderer)
             {
                 return GetFade(node, node.GetComponents().spriteRenderer);
             }
@@ -134,10 +138,6 @@ namespace Telretor
             else if(node.GetComponents().meshRenderer)
             {
                 return GetFade(node, node.GetComponents().meshRenderer);
-            }
-            else if(node.GetComponents().canvasRenderer)
-            {
-                return GetFade(node, node.GetComponents().canvasRenderer);
             }
             else if(node.GetComponents().text)
             {
@@ -182,8 +182,7 @@ namespace Telretor
         }
 
         /// <summary>
-        /// The order differs from GetFade: a CanvasGroup takes priority here, so setting then
-        /// reading the fade can use different components.
+        /// A CanvasGroup takes priority, here as in GetFade.
         /// </summary>
         public static void SetFade
         (

@@ -14,8 +14,8 @@ namespace Telretor
 		public static float GetWidth (this Node node)
 		{
 			// Sprite width is the sprite's unscaled bounds; UI width comes from the rect; 0 when
-			// the node has neither.
-			if (node.GetComponents ().spriteRenderer) {
+			// the node has neither (or its sprite is unset).
+			if (node.GetComponents ().spriteRenderer && node.GetComponents ().spriteRenderer.sprite) {
 				return node.GetComponents ().spriteRenderer.sprite.bounds.size.x;
 			} else if (node.GetComponents ().rectTransform) {
 				return node.GetComponents ().rectTransform.rect.width;
@@ -25,7 +25,7 @@ namespace Telretor
 
 		public static float GetHeight (this Node node)
 		{
-			if (node.GetComponents ().spriteRenderer) {
+			if (node.GetComponents ().spriteRenderer && node.GetComponents ().spriteRenderer.sprite) {
 				return node.GetComponents ().spriteRenderer.sprite.bounds.size.y;
 			} else if (node.GetComponents ().rectTransform) {
 				return node.GetComponents ().rectTransform.rect.height;
@@ -35,13 +35,13 @@ namespace Telretor
 
 		public static float GetWidthScaled (this Node node)
 		{
-			// Both width and height are multiplied by X scale: width 4 at scale (2,3,1) gives 8.
+			// Width is multiplied by X scale and height by Y scale: width 4 at scale (2,3,1) gives 8.
 			return node.GetWidth () * node.GetScale ();
 		}
 
 		public static float GetHeightScaled (this Node node)
 		{
-			return node.GetHeight () * node.GetScale ();
+			return node.GetHeight () * node.GetScaleY ();
 		}
 
 		public static void SetSize (this Node node, double width, double height)
@@ -60,7 +60,7 @@ namespace Telretor
 			if (node.GetComponents ().rectTransform) {
 				// sizeDelta is the size beyond the anchor span; it equals the rect size only when
 				// both anchors meet at one point.
-				node.GetComponents ().rectTransform.sizeDelta = new Vector2 ((float)width, node.GetComponents ().rectTransform.rect.height);
+				node.GetComponents ().rectTransform.sizeDelta = new Vector2 ((float)width, node.GetComponents ().rectTransform.sizeDelta.y);
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace Telretor
 			}
 
 			if (node.GetComponents ().rectTransform) {
-				node.GetComponents ().rectTransform.sizeDelta = new Vector2 (node.GetComponents ().rectTransform.rect.width, (float)height);
+				node.GetComponents ().rectTransform.sizeDelta = new Vector2 (node.GetComponents ().rectTransform.sizeDelta.x, (float)height);
 			}
 		}
 	}

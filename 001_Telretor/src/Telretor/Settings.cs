@@ -106,7 +106,11 @@ namespace Telretor {
 		}
 
 		public static string GetApplicationID() {
+			#if UNITY_IOS
+			return instance.applicationIDApple;
+			#else
 			return instance.applicationIDAndroid;
+			#endif
 		}
 
 		public static string GetApplicationBundle() {
@@ -210,7 +214,11 @@ namespace Telretor {
         }
 
 		public static string GetServicesLeaderboardID(int index) {
+			#if UNITY_IOS
+			return instance.services.leaderboards.ios[index];
+			#else
 			return instance.services.leaderboards.android[index];
+			#endif
 		}
 
 		public static bool IsApplicationLogsDisabled() {
@@ -231,7 +239,7 @@ namespace Telretor {
 
 		#region SHARE
 		public void native_OnShareSuccess(string parameter) {
-			Platform.Share.OnSuccess(Platform.Share.State.NONE, Platform.Share.Service.NONE);
+			Platform.Share.OnSuccess(Platform.Share.State.SUCCESS, Platform.Share.Service.NONE);
 		}
 
 		public void native_OnShareError(string parameter) {

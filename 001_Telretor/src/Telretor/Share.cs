@@ -72,7 +72,7 @@ namespace Telretor
 			{
 				if (actions.picture != null)
 				{
-					actions.picture(State.SUCCESS, service);
+					actions.picture(state, service);
 					actions.picture = null;
 				}
 			}

@@ -18,7 +18,7 @@ namespace Telretor
             }
             else
             {
-                node.GetSequence().Append(node.SetTween(node.GetComponents().rectTransform.DOAnchorPos3D(new Vector3((float)x, (float)y, (float)z), (float)time)));
+                node.GetSequence().Append(node.SetTween(node.GetComponents().rectTransform.DOAnchorPos3D(new Vector3((float)x, (float)y, node.GetComponents().rectTransform.anchoredPosition3D.z), (float)time)));
             }
             return node.GetTween();
         }

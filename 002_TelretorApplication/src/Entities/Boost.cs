@@ -13,9 +13,9 @@ namespace Telretor.Application.Entities
             base.OnCreate();
         }
 
-        protected override void OnDestroy()
+        protected override void OnDestroyed()
         {
-            base.OnDestroy();
+            base.OnDestroyed();
         }
     }
 }

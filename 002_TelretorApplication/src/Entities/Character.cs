@@ -84,9 +84,9 @@ namespace Telretor.Application.Entities
             Node_Trail.ClearTrail(trail2.Create());
         }
 
-        protected override void OnDestroy()
+        protected override void OnDestroyed()
         {
-            base.OnDestroy();
+            base.OnDestroyed();
 
             Sound.Stop(audioSources.streakAnimationLoop);
         }

@@ -25,9 +25,9 @@ namespace Telretor.Application.Entities
             Spawn(this.Sequence(this.MoveBy(0.5, 0, 0.4f, 0).SetEase(Ease.InOutSine), this.MoveBy(0.5, 0, -0.4f, 0).SetEase(Ease.InOutSine), this.Loops()));
         }
 
-        protected override void OnDestroy()
+        protected override void OnDestroyed()
         {
-            base.OnDestroy();
+            base.OnDestroyed();
         }
 
         protected override void UpdateColor()

@@ -19,9 +19,9 @@ namespace Telretor.Application.Entities
             element.Create().SetPosition(0, Math.Random(-0.01, Math.Probably(20) ? Math.Random(0.05, 0.07f) : 0.02), 0);
         }
 
-        protected override void OnDestroy()
+        protected override void OnDestroyed()
         {
-            base.OnDestroy();
+            base.OnDestroyed();
         }
 
         protected override void UpdateColor()

@@ -29,8 +29,8 @@ namespace Telretor.Application.Entities {
       boost.Destroy();
       UpdateTexture();
     }
-    protected override void OnDestroy() {
-      base.OnDestroy();
+    protected override void OnDestroyed() {
+      base.OnDestroyed();
     }
     /// <summary>
     /// A perfect landing advances the streak and flashes the decoration, which fades out after a

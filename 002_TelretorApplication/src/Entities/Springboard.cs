@@ -11,8 +11,8 @@ namespace Telretor.Application.Entities {
     protected override void OnCreate() {
       base.OnCreate();
     }
-    protected override void OnDestroy() {
-      base.OnDestroy();
+    protected override void OnDestroyed() {
+      base.OnDestroyed();
     }
   }
 }

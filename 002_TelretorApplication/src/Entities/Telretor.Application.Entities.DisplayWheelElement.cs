@@ -26,8 +26,8 @@ namespace Telretor.Application.Entities {
 			UpdateStates();
 		}
 
-		protected override void OnDestroy () {
-			base.OnDestroy ();
+		protected override void OnDestroyed () {
+			base.OnDestroyed ();
 
 			states.currency.Destroy(true);
 			states.plate.Destroy(true);

@@ -9,8 +9,8 @@ namespace Telretor.Application.Entities {
     protected override void OnCreate() {
       base.OnCreate();
     }
-    protected override void OnDestroy() {
-      base.OnDestroy();
+    protected override void OnDestroyed() {
+      base.OnDestroyed();
     }
     protected override void UpdateColor() {}
   }

@@ -10,8 +10,8 @@ namespace Telretor.Application.Entities {
     protected override void OnCreate() {
       base.OnCreate();
     }
-    protected override void OnDestroy() {
-      base.OnDestroy();
+    protected override void OnDestroyed() {
+      base.OnDestroyed();
     }
     /// <summary>
     /// Chooses one sprite at random from the list; the list must hold at least one entry.

@@ -208,8 +208,8 @@ namespace Telretor.Application.Generators
 								}
 							}
 							// Trampolines step 20 down and further ahead for larger ones, instead
-							// of using the plate spacing.
-							if (trampolinesCount > 0)
+							// of using the plate spacing; the last one of a run steps too.
+							if (trampolinesCount >= 0)
 							{
 								position.y -= 20f;
 								position.z += 6f * num7;

@@ -70,9 +70,9 @@ namespace Telretor.Application.Misc
 			}
 		}
 
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 		}
 
 		#endregion

@@ -35,9 +35,9 @@ namespace Telretor.Application.Misc
 			base.OnCreate();
 		}
 
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 		}
 
 		protected override void Update()

@@ -86,9 +86,9 @@ namespace Telretor.Application.Misc
 			base.OnCreate();
 		}
 
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 		}
 
 		// -----------------------------------------------

@@ -12,8 +12,8 @@ namespace Telretor.Application.Misc {
 			base.OnCreate ();
 		}
 
-		protected override void OnDestroy () {
-			base.OnDestroy ();
+		protected override void OnDestroyed () {
+			base.OnDestroyed ();
 		}
 
 		public virtual void Create (Item item) {

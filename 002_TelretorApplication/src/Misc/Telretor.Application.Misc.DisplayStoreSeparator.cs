@@ -21,8 +21,8 @@ namespace Telretor.Application.Misc {
 			base.OnCreate ();
 		}
 
-		protected override void OnDestroy () {
-			base.OnDestroy ();
+		protected override void OnDestroyed () {
+			base.OnDestroyed ();
 		}
 
 		/// <summary>

@@ -102,8 +102,8 @@ namespace Telretor.Application.Misc {
 			}
 		}
 
-		protected override void OnDestroy () {
-			base.OnDestroy ();
+		protected override void OnDestroyed () {
+			base.OnDestroyed ();
 
 			// Particles are cleared here because the spawn loop keeps creating them while the
 			// wheel lives.

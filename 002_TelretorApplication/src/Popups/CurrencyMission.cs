@@ -46,9 +46,9 @@ namespace Telretor.Application.Popups
 
 			decoration2.SetSprite(string.Format("present.{0}", Math.Random(1, 6)));
 		}
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 
 			this.mission.Destroy();
 

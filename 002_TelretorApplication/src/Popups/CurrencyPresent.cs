@@ -57,16 +57,16 @@ namespace Telretor.Application.Popups
 
 			decoration2.SetSprite(string.Format("present.{0}", Math.Random(1, 6)));
 		}
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 		}
 		public override void OnShow()
 		{
 			base.OnShow();
 		}
 		/// <summary>
-		/// The buttons are destroyed here rather than in OnDestroy because OnAction calls OnHide
+		/// The buttons are destroyed here rather than in OnDestroyed because OnAction calls OnHide
 		/// directly when it rebuilds the popup for SECOND.
 		/// </summary>
 		public override void OnHide()

@@ -147,6 +147,7 @@ namespace Telretor.Application.Screens
             missions.Destroy(true);
             update.Destroy(true);
             score.Destroy(true);
+            texts.score.Destroy(true);
             buttons.restart.Destroy(true);
             buttons.store.Destroy(true);
             buttons.more.Destroy(true);
@@ -156,6 +157,7 @@ namespace Telretor.Application.Screens
             buttons.rate.Destroy(true);
             buttons.video.Destroy(true);
             buttons.share.Destroy(true);
+            buttons.share1.Destroy(true);
             buttons.present.Destroy(true);
             buttons.unlock1.Destroy(true);
             buttons.unlock2.Destroy(true);

@@ -47,8 +47,8 @@ namespace Telretor.Application.Screens {
 			base.OnCreate();
 			OnUpdateData(false);
 		}
-		protected override void OnDestroy() {
-			base.OnDestroy();
+		protected override void OnDestroyed() {
+			base.OnDestroyed();
 		}
 		public override void OnShow() {
 			base.OnShow();
@@ -107,6 +107,10 @@ namespace Telretor.Application.Screens {
 							x = -330;
 							h -= 280;
 						}
+					}
+					// A last row that is not full also takes its height.
+					if (i2 != 0) {
+						h -= 280;
 					}
 					i++;
 				}

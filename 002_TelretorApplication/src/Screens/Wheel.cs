@@ -51,9 +51,12 @@ namespace Telretor.Application.Screens
             base.OnShow();
             GGManager.Log("点击“转盘”");
             GGManager.showAD(7);
-            // Opening the screen always spins once, whatever the stored wait says, so the free
-            // spin needs no button press.
-            OnAction1();
+            // Opening the screen spins once when the stored wait is over, so the free spin needs
+            // no button press.
+            if (Storage.GetInt("wheel.time") - Times.Now() <= 0)
+            {
+                OnAction1();
+            }
         }
 
         public override void OnHide()

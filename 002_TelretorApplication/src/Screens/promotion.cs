@@ -52,9 +52,9 @@ namespace Telretor.Application.Screens
             base.OnCreate();
         }
 
-        protected override void OnDestroy()
+        protected override void OnDestroyed()
         {
-            base.OnDestroy();
+            base.OnDestroyed();
         }
 
         public override void OnShow()
@@ -75,12 +75,12 @@ namespace Telretor.Application.Screens
                     // Continuing streak: for example, a stored index of 3 gives day 4.
                     index = Storage.GetInt("promotion.index") + 1;
                 }
-                // Past day 7 the cycle wraps to 1, but the stored value becomes 0, so the next
-                // continuing claim gives 0 + 1 = 1 again.
+                // Past day 7 the cycle wraps to 1, and 1 is stored, so the next continuing claim
+                // gives day 2.
                 if (index >= 8)
                 {
                     index = 1;
-                    Storage.SetInt("promotion.index", 0); 
+                    Storage.SetInt("promotion.index", index); 
                     Storage.Save();
                 }
                 else

@@ -140,9 +140,9 @@ namespace Telretor.Entities
             active = false;
         }
 
-        protected override void OnDestroy()
+        protected override void OnDestroyed()
         {
-            base.OnDestroy();
+            base.OnDestroyed();
         }
 
         public void OnPointerEnter(PointerEventData e)
@@ -274,6 +274,8 @@ namespace Telretor.Entities
         protected virtual void OnSelect()
         {
             OnSelectAudio();
+            OnSelectSprites();
+            OnSelectScale();
         }
 
         protected virtual void OnPointerEnterAudio()

@@ -161,9 +161,10 @@ namespace Telretor.Platform
 
             if (square != DisplaySettings.NONE && square == DisplaySettings.DISPLAY)
             {
-                // Preloads one round early so the square is ready when the threshold is reached.
-                // For example, with frequency 3 it fetches at count 2 and shows at count 3.
-                if (counters.square == Telretor.Settings.GetSquareFrequency() - 1)
+                // Preloads one round early so the square is ready when the threshold is reached,
+                // and again each round until it is shown. For example, with frequency 3 it fetches
+                // at count 2 and shows at count 3.
+                if (counters.square >= Telretor.Settings.GetSquareFrequency() - 1)
                     Fetch(Type.SQUARE);
 
                 // This uses >= rather than ==, so if the square was not ready at the threshold it
@@ -193,16 +194,18 @@ namespace Telretor.Platform
                     case InterstitialDisplaySettings.STATIC:
                     case InterstitialDisplaySettings.DYNAMIC:
 
-                        // This is an exact match with the configured frequency (1 to 10). The
-                        // counter is reset only when an interstitial is actually shown, or by
-                        // Connect, or by a rewarded success in DYNAMIC mode.
-                        if (counters.interstitial == Telretor.Settings.GetInterstitialFrequency())
+                        // Once the configured frequency (1 to 10) is reached, every round tries
+                        // again until an interstitial is shown. The counter is reset only when an
+                        // interstitial is actually shown, or by Connect, or by a rewarded success
+                        // in DYNAMIC mode.
+                        if (counters.interstitial >= Telretor.Settings.GetInterstitialFrequency())
                         {
                             FetchSettings fetch = Telretor.Settings.GetInterstitialFetch();
 
                             switch (fetch)
                             {
                                 case FetchSettings.NONE:
+                                    if (action != null) action(false);
                                     break;
                                 case FetchSettings.FETCH_STATIC:
                                     // In static fetch mode the ad must already be loaded.

@@ -76,9 +76,9 @@ namespace Telretor.Application.Misc.Buttons
 			}
 		}
 
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 		}
 
 		protected virtual void OnNormal()

@@ -31,27 +31,28 @@ namespace Telretor.Application.Misc.Buttons
 			}
 		}
 
-		protected override void OnDestroy()
+		protected override void OnDestroyed()
 		{
-			base.OnDestroy();
+			base.OnDestroyed();
 			background.Destroy(true);
 		}
 
 		protected override void OnPointerClick()
 		{
 			base.OnPointerClick();
-			// Only a click while the badge is showing pays out, so later clicks give nothing.
-			if (background.states.create)
+			// Only the first click while the badge is showing pays out, so later clicks give
+			// nothing, also while the badge hides.
+			if (background.states.create && !Storage.GetBool(index))
 			{
 				background.Spawn(background.Sequence(background.Fade(0.6, 0.0).SetEase(Ease.InElastic, 0f, 0.6f)), background.Sequence(background.MoveBy(0.6, 0.0, 100.0).SetEase(Ease.InElastic, 0f, 0.6f), background.Finish(delegate
 				{
 					background.Destroy(true);
 				})));
-				// The flag is saved and the popup shown after 0.5 s, while the badge hide
+				// The flag is saved at once and the popup shown after 0.5 s, while the badge hide
 				// animation is running.
+				Storage.SetBool(index, true);
 				Sequence(this.Delay(0.5), this.Finish(delegate
 				{
-					Storage.SetBool(index, true);
 					controller.popups.currency.promotion.Show(50);
 				}));
 			}
