@@ -442,13 +442,13 @@ namespace Telretor.Platform
             {
                 Heyzap.HeyzapAds.Start(Telretor.Settings.GetHeyzapID(), 1);
 
-                Heyzap.HZBannerAd.SetDisplayListener((state, ta) =>
+                Heyzap.HZBannerAd.SetDisplayListener((state, tag) =>
                 {
                     if (state.Equals("loaded")) OnBannerSuccess();
                     if (state.Equals("error"))  OnBannerError();
                 });
 
-                Heyzap.HZInterstitialAd.SetDisplayListener((state, ta) =>
+                Heyzap.HZInterstitialAd.SetDisplayListener((state, tag) =>
                 {
                     // Interstitial "show" also counts as success and pauses time. Audio pausing is
                     // handled separately by the audio events.
