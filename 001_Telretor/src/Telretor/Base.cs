@@ -16,7 +16,7 @@ namespace Telretor
             public SpriteRenderer spriteRenderer;
             public MeshRenderer meshRenderer;
             public Image imageRenderer;
-            public CanvasGroup canvasRenderer;
+            public CanvasGroup canvasGroup;
             public TrailRenderer trailRenderer;
             public UnityEngine.UI.Text text;
             public TextMesh textMesh;
@@ -43,7 +43,7 @@ namespace Telretor
             components.meshRenderer = gameObject.GetComponent<MeshRenderer>();
             components.imageRenderer = gameObject.GetComponent<Image>();
             components.trailRenderer = gameObject.GetComponent<TrailRenderer>();
-            components.canvasRenderer = gameObject.GetComponent<CanvasGroup>();
+            components.canvasGroup = gameObject.GetComponent<CanvasGroup>();
             components.text = gameObject.GetComponent<UnityEngine.UI.Text>();
             components.textMesh = gameObject.GetComponent<UnityEngine.TextMesh>();
             components.rigidBody = gameObject.GetComponent<Rigidbody>();

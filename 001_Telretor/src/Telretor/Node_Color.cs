@@ -123,9 +123,9 @@ namespace Telretor
         /// </summary>
         public static float GetFade(this Node node)
         {
-            if(node.GetComponents().canvasRenderer)
+            if(node.GetComponents().canvasGroup)
             {
-                return GetFade(node, node.GetComponents().canvasRenderer);
+                return GetFade(node, node.GetComponents().canvasGroup);
             }
             else if(node.GetComponents().spriteRenderer)
             {
@@ -190,9 +190,9 @@ namespace Telretor
             double fade
         )
         {
-            if(node.GetComponents().canvasRenderer)
+            if(node.GetComponents().canvasGroup)
             {
-                SetFade(node, node.GetComponents().canvasRenderer, fade);
+                SetFade(node, node.GetComponents().canvasGroup, fade);
             }
             else if(node.GetComponents().spriteRenderer)
             {

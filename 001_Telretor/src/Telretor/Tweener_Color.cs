@@ -13,9 +13,9 @@ namespace Telretor
         /// </summary>
         public static Tween Fade(this Node node, double time, double fade)
         {
-            if (null != node.GetComponents().canvasRenderer)
+            if (null != node.GetComponents().canvasGroup)
             {
-                return node.Fade(node.GetComponents().canvasRenderer, time, fade);
+                return node.Fade(node.GetComponents().canvasGroup, time, fade);
             }
 
             if (null != node.GetComponents().spriteRenderer)
