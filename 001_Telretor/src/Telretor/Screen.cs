@@ -82,7 +82,7 @@ namespace Telretor
 				}
 			}
 
-			public void Toogle(Action action = null)
+			public void Toggle(Action action = null)
 			{
 				if (states.create == true)
 				{
