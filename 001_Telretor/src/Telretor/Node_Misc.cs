@@ -15,9 +15,9 @@ namespace Telretor
 		/// The flag is Unity's worldPositionStays: false keeps local position, rotation and scale;
 		/// true keeps world ones. A null parent moves the node to the scene root.
 		/// </summary>
-		public static void SetParent (this Node node, Node parent, bool transform = false)
+		public static void SetParent (this Node node, Node parent, bool worldPositionStays = false)
 		{
-			node.transform.SetParent (parent != null ? parent.transform : null, transform);
+			node.transform.SetParent (parent != null ? parent.transform : null, worldPositionStays);
 		}
 
 		public static void SetLayer (this Node node, int layer)
