@@ -49,24 +49,24 @@ namespace Telretor
 		public static void SetPosition (this Node node, Vector2 position)
 		{
 			// Keeps the current Z so 2D moves leave depth as it was.
-			SetPosition (node, new Vector3 ((float)position.x, (float)position.y, (float)node.GetPositionZ ()));
+			SetPosition (node, new Vector3 (position.x, position.y, node.GetPositionZ ()));
 		}
 
 		public static void SetPositionX (this Node node, double x)
 		{
 			// Single-axis setters read the other axes first: at (3,4,5), SetPositionX(7) gives
 			// (7,4,5).
-			SetPosition (node, new Vector2 ((float)x, (float)node.GetPositionY ()));
+			SetPosition (node, new Vector2 ((float)x, node.GetPositionY ()));
 		}
 
 		public static void SetPositionY (this Node node, double y)
 		{
-			SetPosition (node, new Vector2 ((float)node.GetPositionX (), (float)y));
+			SetPosition (node, new Vector2 (node.GetPositionX (), (float)y));
 		}
 
 		public static void SetPositionZ (this Node node, double z)
 		{
-			SetPosition (node, new Vector3 ((float)node.GetPositionX (), (float)node.GetPositionY (), (float)z));
+			SetPosition (node, new Vector3 (node.GetPositionX (), node.GetPositionY (), (float)z));
 		}
 	}
 }

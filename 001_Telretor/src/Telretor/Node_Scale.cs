@@ -44,17 +44,17 @@ namespace Telretor
 		public static void SetScaleX (this Node node, double scale)
 		{
 			// Keeps the other axes: (2,3,1) with SetScaleX(5) becomes (5,3,1).
-			SetScale (node, new Vector3 ((float)scale, (float)node.GetScaleY (), (float)node.GetScaleZ ()));
+			SetScale (node, new Vector3 ((float)scale, node.GetScaleY (), node.GetScaleZ ()));
 		}
 
 		public static void SetScaleY (this Node node, double scale)
 		{
-			SetScale (node, new Vector3 ((float)node.GetScaleX (), (float)scale, (float)node.GetScaleZ ()));
+			SetScale (node, new Vector3 (node.GetScaleX (), (float)scale, node.GetScaleZ ()));
 		}
 
 		public static void SetScaleZ (this Node node, double scale)
 		{
-			SetScale (node, new Vector3 ((float)node.GetScaleX (), (float)node.GetScaleY (), (float)scale));
+			SetScale (node, new Vector3 (node.GetScaleX (), node.GetScaleY (), (float)scale));
 		}
 
 		public static bool GetFlipX (this Node node)
