@@ -11,8 +11,7 @@ namespace Telretor
         /// </summary>
         public static DG.Tweening.Tween Move(this Node node, double time, double x, double y, double z = 0.0)
         {
-            Base.Components element = node.GetComponents();
-            if (null == element.rectTransform)
+            if (null == node.GetComponents().rectTransform)
             {
                 node.GetSequence().Append(node.SetTween(node.transform.DOLocalMove(new Vector3((float)x, (float)y, (float)z), (float)time)));
             }

@@ -486,9 +486,7 @@ namespace Telretor.Entities
                 Node_Misc.ChangeSprite(this, buttonSprites.onEnabled);
             }
 
-            Components components = GetComponents();
-
-            if (components.button != null)
+            if (GetComponents().button != null)
             {
                 GetComponents().button.interactable = true;
             }
@@ -501,9 +499,7 @@ namespace Telretor.Entities
                 Node_Misc.ChangeSprite(this, buttonSprites.onDisabled);
             }
 
-            Components components = GetComponents();
-
-            if (components.button != null)
+            if (GetComponents().button != null)
             {
                 GetComponents().button.interactable = false;
             }
