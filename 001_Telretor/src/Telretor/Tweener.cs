@@ -55,7 +55,7 @@ namespace Telretor
         {
             return null;
         }
-        public virtual DG.Tweening.Tween Sequence(params DG.Tweening.Tween[] sequences)
+        public virtual DG.Tweening.Tween Sequence(params DG.Tweening.Tween[] tweens)
         {
             return this.sequence = null;
         }
