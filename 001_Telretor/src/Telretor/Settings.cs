@@ -122,7 +122,7 @@ namespace Telretor {
         }
 
 		public static string GetTwitterID(Publisher publisher = Publisher.NONE) {
-			switch((publisher <= 0) ? GetPublisher() : publisher) {
+			switch((publisher <= Publisher.NONE) ? GetPublisher() : publisher) {
 				case Publisher.TELBETOR: return "YOUR_TWITTER_ID_A";
 				case Publisher.TELRETOR: return "YOUR_TWITTER_ID_B";
 				default: return string.Empty;
@@ -130,7 +130,7 @@ namespace Telretor {
 		}
 
 		public static string GetTwitterName(Publisher publisher = Publisher.NONE) {
-			switch((publisher <= 0) ? GetPublisher() : publisher) {
+			switch((publisher <= Publisher.NONE) ? GetPublisher() : publisher) {
 				case Publisher.TELBETOR: return "examplepublishergames";
 				case Publisher.TELRETOR: return "samplestudiogames";
 				default: return string.Empty;
@@ -138,7 +138,7 @@ namespace Telretor {
 		}
 
 		public static string GetFacebookID(Publisher publisher = Publisher.NONE) {
-			switch((publisher <= 0) ? GetPublisher() : publisher) {
+			switch((publisher <= Publisher.NONE) ? GetPublisher() : publisher) {
 				case Publisher.TELBETOR: return "YOUR_FACEBOOK_ID_A";
 				case Publisher.TELRETOR: return "YOUR_FACEBOOK_ID_B";
 				default: return string.Empty;
@@ -146,7 +146,7 @@ namespace Telretor {
 		}
 
 		public static string GetInstagramID(Publisher publisher = Publisher.NONE) {
-			switch((publisher <= 0) ? GetPublisher() : publisher) {
+			switch((publisher <= Publisher.NONE) ? GetPublisher() : publisher) {
 				case Publisher.TELBETOR: return "examplepublisher";
 				case Publisher.TELRETOR: return "samplestudiogames";
 				default: return string.Empty;
@@ -154,7 +154,7 @@ namespace Telretor {
 		}
 
 		public static string GetYoutubeID(Publisher publisher = Publisher.NONE) {
-			switch((publisher <= 0) ? GetPublisher() : publisher) {
+			switch((publisher <= Publisher.NONE) ? GetPublisher() : publisher) {
 				case Publisher.TELBETOR: return "examplepublisher";
 				case Publisher.TELRETOR: return "channel/YOUR_YOUTUBE_CHANNEL_ID";
 				default: return string.Empty;
