@@ -66,11 +66,11 @@ namespace Telretor
 
 					// A zero cache age asks for fresh values on every call; activation happens on
 					// a background continuation.
-					global::Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero).ContinueWith(state => 
+					global::Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero).ContinueWith(task => 
 					{
 						// IsCompleted is also true for faulted or cancelled tasks, so activation
 						// runs after failures too.
-						if (state.IsCompleted)
+						if (task.IsCompleted)
 						{
 							global::Firebase.RemoteConfig.FirebaseRemoteConfig.ActivateFetched();
 						}
