@@ -2,14 +2,14 @@ using UnityEngine;
 
 namespace Telretor {
 	public class Storage {
-		public static int			GetInt(string index)									{ return PlayerPrefs.GetInt(index); }
-		public static bool			GetBool(string index)									{ return PlayerPrefs.GetInt(index) == 1; }
+		public static int			GetInt(string key)										{ return PlayerPrefs.GetInt(key); }
+		public static bool			GetBool(string key)										{ return PlayerPrefs.GetInt(key) == 1; }
 
-		public static void			SetInt(string index, int value)							{ PlayerPrefs.SetInt(index, value); }
-		public static void			SetBool(string index, bool value)						{ PlayerPrefs.SetInt(index, (value == true) ? 1 : 0); }
+		public static void			SetInt(string key, int value)							{ PlayerPrefs.SetInt(key, value); }
+		public static void			SetBool(string key, bool value)							{ PlayerPrefs.SetInt(key, (value == true) ? 1 : 0); }
 
-		public static void			IncreaseInt(string index, int value = 1)				{ PlayerPrefs.SetInt(index, GetInt(index) + value); }
-		public static void			DecreaseInt(string index, int value = 1)				{ PlayerPrefs.SetInt(index, GetInt(index) - value); }
+		public static void			IncreaseInt(string key, int value = 1)					{ PlayerPrefs.SetInt(key, GetInt(key) + value); }
+		public static void			DecreaseInt(string key, int value = 1)					{ PlayerPrefs.SetInt(key, GetInt(key) - value); }
 
 		public static void			Save()													{ PlayerPrefs.Save(); }
 
