@@ -4,11 +4,11 @@ using UnityEngine;
 
 public class GGManager
 {
-    public static void showAD(int num)
+    public static void showAD(int placement)
     {
-        UnityEngine.Debug.Log("showAD" + num);
+        UnityEngine.Debug.Log("showAD" + placement);
         int chance = 10;
-        if (num == 4)
+        if (placement == 4)
         {
             chance = 8;
         }
