@@ -58,7 +58,7 @@ public class MyGameManagerController : MonoBehaviour
             gameObject.AddComponent<MyGameManagerController>();
             gameObject.name = "MyGameManagerController";
             gameObject.SetActive(true);
-            UnityEngine.Object.DontDestroyOnLoad(gameObject.gameObject);
+            UnityEngine.Object.DontDestroyOnLoad(gameObject);
             return gameObject.GetComponent<MyGameManagerController>();
         }
         return MyGameManagerController.instance;
