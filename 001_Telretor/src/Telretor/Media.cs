@@ -101,13 +101,13 @@ namespace Telretor
 			/// <summary>
 			/// Opens a specific link.
 			/// </summary>
-			/// <param name="id">Link.</param>
-			public static void OpenLink(string id)
+			/// <param name="link">Link.</param>
+			public static void OpenLink(string link)
 			{
 				#if UNITY_ANDROID && !UNITY_EDITOR
 				AndroidJavaClass java = new AndroidJavaClass("com.telretor.media.Media");
 
-				java.CallStatic("OpenLink", id);
+				java.CallStatic("OpenLink", link);
 				#endif
 			}
 
