@@ -68,21 +68,21 @@ namespace Telretor
 
 				// Texel sizes are of the full-size source, used for the 1.5-texel diagonal offsets
 				// in the downsample pass.
-				float texelSize = 1.0f / (source.width * 1.0f);
+				float texelSizeX = 1.0f / (source.width * 1.0f);
                 float texelSizeY = 1.0f / (source.height * 1.0f);
 				
-				material.SetVector("_OffsetsA", new Vector4(1.5f * texelSize, 1.5f * texelSizeY, -1.5f * texelSize, 1.5f * texelSizeY));
-				material.SetVector("_OffsetsB", new Vector4(-1.5f * texelSize, -1.5f * texelSizeY, 1.5f * texelSize, -1.5f * texelSizeY));
+				material.SetVector("_OffsetsA", new Vector4(1.5f * texelSizeX, 1.5f * texelSizeY, -1.5f * texelSizeX, 1.5f * texelSizeY));
+				material.SetVector("_OffsetsB", new Vector4(-1.5f * texelSizeX, -1.5f * texelSizeY, 1.5f * texelSizeX, -1.5f * texelSizeY));
 
 				Graphics.Blit(source, renderTexture2, material, 1);
 
 				// Blur spreads samples by 4 * blur source texels, e.g. blur 0.5 gives a 2-texel
 				// step.
-				texelSize *= 4.0f * blur;
+				texelSizeX *= 4.0f * blur;
 				texelSizeY *= 4.0f * blur;
 
-				material.SetVector("_OffsetsA", new Vector4(1.5f * texelSize, 0.0f, -1.5f * texelSize, 0.0f));
-				material.SetVector("_OffsetsB", new Vector4(0.5f * texelSize, 0.0f, -0.5f * texelSize, 0.0f));
+				material.SetVector("_OffsetsA", new Vector4(1.5f * texelSizeX, 0.0f, -1.5f * texelSizeX, 0.0f));
+				material.SetVector("_OffsetsB", new Vector4(0.5f * texelSizeX, 0.0f, -0.5f * texelSizeX, 0.0f));
 				// Horizontal then vertical pass of pass 2; the result always ends in
 				// renderTexture2.
 				Graphics.Blit(renderTexture2, renderTexture1, material, 2);
@@ -96,8 +96,8 @@ namespace Telretor
 				// renderTexture2.
 				if (extraBlur)
 				{
-					material.SetVector("_OffsetsA", new Vector4(1.5f * texelSize, 0.0f, -1.5f * texelSize, 0.0f));
-					material.SetVector("_OffsetsB", new Vector4(0.5f * texelSize, 0.0f, -0.5f * texelSize, 0.0f));
+					material.SetVector("_OffsetsA", new Vector4(1.5f * texelSizeX, 0.0f, -1.5f * texelSizeX, 0.0f));
+					material.SetVector("_OffsetsB", new Vector4(0.5f * texelSizeX, 0.0f, -0.5f * texelSizeX, 0.0f));
 					Graphics.Blit(renderTexture2, renderTexture1, material, 2);
 
 					material.SetVector("_OffsetsA", new Vector4(0.0f, 1.5f * texelSizeY, 0.0f, -1.5f * texelSizeY));
