@@ -535,20 +535,20 @@ namespace Telretor.Platform
 
                 GGManager.Log("ad show:" + type);
 
-                AndroidJavaClass ILBridgeObj = new AndroidJavaClass("org.roid.sharp.ILBridge");
-                ILBridgeObj.CallStatic("setVideoCompleteCallback", new object[]
+                AndroidJavaClass bridge = new AndroidJavaClass("org.roid.sharp.ILBridge");
+                bridge.CallStatic("setVideoCompleteCallback", new object[]
                 {
                     "MyGameManagerController",
                     "VideoCallBack",
                     ""
                 });
-                ILBridgeObj.CallStatic("setVideoFailCallback", new object[]
+                bridge.CallStatic("setVideoFailCallback", new object[]
                 {
                     "MyGameManagerController",
                     "VideoFailCallBack",
                     ""
                 });
-                ILBridgeObj.CallStatic("mediaLoadVideo", new object[0]);
+                bridge.CallStatic("mediaLoadVideo", new object[0]);
 
                 return;
             }
