@@ -111,14 +111,14 @@ namespace Telretor.Application.Generators
 		}
 
 		/// <summary>
-		/// Builds one row; num is plate segments per row (1 to 4) and num2 is how many rows this
+		/// Builds one row; segments is plate segments per row (1 to 4) and rows is how many rows this
 		/// call builds.
 		/// </summary>
 		public override void Create()
 		{
 			base.Create();
-			int num = 1;
-			int num2 = 1;
+			int segments = 1;
+			int rows = 1;
 			if (!State())
 			{
 				return;
@@ -128,56 +128,56 @@ namespace Telretor.Application.Generators
 			// later rows use long single plates.
 			if (index < 10)
 			{
-				num = Math.Random(1, 2);
-				switch (num)
+				segments = Math.Random(1, 2);
+				switch (segments)
 				{
 				case 1:
-					num2 = 1;
+					rows = 1;
 					break;
 				case 2:
-					num2 = 1;
-					num2 = Math.Random(1, 3);
+					rows = 1;
+					rows = Math.Random(1, 3);
 					break;
 				}
 			}
 			else
 			{
-				num = Math.Random(3, 4);
-				num2 = 1;
+				segments = Math.Random(3, 4);
+				rows = 1;
 			}
 			// The very first row is always one three-segment plate so the start is predictable.
 			if (index == 1)
 			{
-				num2 = 1;
-				num = 3;
+				rows = 1;
+				segments = 3;
 			}
 			// After row 20 plates narrow to 3 to 5 units and start sliding sideways.
-			bool flag = index > 20;
-			int num3 = Math.Random(0, 1);
-			float x = Math.Random(1.0, 2.0);
-			int num4 = Math.Random(5, 10);
-			float num5 = Math.Random(0.5, 1.0);
-			bool flag2 = false;
-			bool flag3 = false;
-			bool flag4 = Math.Probably(20.0);
+			bool moving = index > 20;
+			int moveSide = Math.Random(0, 1);
+			float moveTime = Math.Random(1.0, 2.0);
+			int moveDistance = Math.Random(5, 10);
+			float shiftFactor = Math.Random(0.5, 1.0);
+			bool dropping = false;
+			bool coinsPlaced = false;
+			bool coinRow = Math.Probably(20.0);
 			if (index > 10)
 			{
 				// drop is set to 10 after each drop and counted down here, so at least about ten
 				// rows pass between drops.
 				if (drop-- < 0 && Math.Probably(10.0))
 				{
-					flag2 = true;
+					dropping = true;
 				}
 			}
 			// While a trampoline run is active each row places a single trampoline.
 			if (trampolinesCount > 0)
 			{
-				num = 1;
+				segments = 1;
 			}
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < rows; i++)
 			{
-				Vector3 vector = new Vector3((!flag) ? 6 : Math.Random(3, 5), settings.plate.size.y * 10f, settings.plate.size.z * 12f);
-				for (int j = 0; j < num; j++)
+				Vector3 plateSize = new Vector3((!moving) ? 6 : Math.Random(3, 5), settings.plate.size.y * 10f, settings.plate.size.z * 12f);
+				for (int j = 0; j < segments; j++)
 				{
 					if (settings.plate.active)
 					{
@@ -189,21 +189,21 @@ namespace Telretor.Application.Generators
 							// Clamp keeps the trampoline inside the course width of plus or minus
 							// space.x.
 							position.x = Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x);
-							Trampoline obj = (Trampoline)controller.elements.trampoline.Create();
-							float num7 = Math.Random(1.0, 1.5);
-							obj.SetPosition(position.x, position.y, position.z);
-							obj.SetScale(num7, 1.0, num7);
-							if (flag)
+							Trampoline trampoline = (Trampoline)controller.elements.trampoline.Create();
+							float trampolineScale = Math.Random(1.0, 1.5);
+							trampoline.SetPosition(position.x, position.y, position.z);
+							trampoline.SetScale(trampolineScale, 1.0, trampolineScale);
+							if (moving)
 							{
-								switch (num3)
+								switch (moveSide)
 								{
 								case 0:
-									obj.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									obj.Sequence(obj.Move(x, Math.Range(position.x - num4, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), obj.Move(x, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), obj.Loops());
+									trampoline.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
+									trampoline.Sequence(trampoline.Move(moveTime, Math.Range(position.x - moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Loops());
 									break;
 								case 1:
-									obj.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									obj.Sequence(obj.Move(x, Math.Range(position.x + num4, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), obj.Move(x, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), obj.Loops());
+									trampoline.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
+									trampoline.Sequence(trampoline.Move(moveTime, Math.Range(position.x + moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Loops());
 									break;
 								}
 							}
@@ -212,7 +212,7 @@ namespace Telretor.Application.Generators
 							if (trampolinesCount >= 0)
 							{
 								position.y -= 20f;
-								position.z += 6f * num7;
+								position.z += 6f * trampolineScale;
 							}
 						}
 						else
@@ -220,21 +220,21 @@ namespace Telretor.Application.Generators
 							Telretor.Application.Entities.Plate plate = (Telretor.Application.Entities.Plate)controller.elements.plate.Create();
 							// The x scale is relative to the default width of 6, e.g. width 3
 							// gives scale 0.5.
-							plate.SetScale(vector.x / 6.0, settings.plate.size.y, settings.plate.size.z);
+							plate.SetScale(plateSize.x / 6.0, settings.plate.size.y, settings.plate.size.z);
 							plate.SetPosition(position.x, position.y, position.z);
-							plate.SetSize(num);
+							plate.SetSize(segments);
 							plate.SetIndex(index);
-							if (flag)
+							if (moving)
 							{
-								switch (num3)
+								switch (moveSide)
 								{
 								case 0:
 									plate.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									plate.Sequence(plate.Move(x, Math.Range(position.x - num4, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(x, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
+									plate.Sequence(plate.Move(moveTime, Math.Range(position.x - moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
 									break;
 								case 1:
 									plate.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									plate.Sequence(plate.Move(x, Math.Range(position.x + num4, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(x, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
+									plate.Sequence(plate.Move(moveTime, Math.Range(position.x + moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
 									break;
 								}
 							}
@@ -243,7 +243,7 @@ namespace Telretor.Application.Generators
 							if (j == 0)
 							{
 								plate.EnableColliders();
-								switch (num)
+								switch (segments)
 								{
 								case 1:
 									// Speed rises with index but is capped at row 100, e.g. a
@@ -268,46 +268,46 @@ namespace Telretor.Application.Generators
 							plate.UpdateDecoration();
 							// Coin lines appear only on four-segment plates, and such plates then
 							// get no springboard or boost.
-							if (num == 4 && flag4)
+							if (segments == 4 && coinRow)
 							{
-								flag3 = true;
-								int num8 = ((j != 0) ? 0 : 2);
-								int num9 = ((j != 0) ? 0 : 2);
-								int num10 = ((j != num - 1) ? 0 : 8);
-								float num11 = Math.Random(-0.2, 0.2);
+								coinsPlaced = true;
+								int startOffset = ((j != 0) ? 0 : 2);
+								int startInset = ((j != 0) ? 0 : 2);
+								int endCut = ((j != segments - 1) ? 0 : 8);
+								float coinX = Math.Random(-0.2, 0.2);
 								// Coins are 4 units apart; the first segment is inset by 4 at its
 								// start and the last is cut 8 short, e.g. the first segment gets
 								// coins at z = 4, 8 and 12.
-								for (int k = 0; k < 16 - num9 * 2 - num10; k += 4)
+								for (int k = 0; k < 16 - startInset * 2 - endCut; k += 4)
 								{
-									Node node = controller.elements.coin.Create();
-									node.SetParent(plate, false);
-									node.SetPosition(num11, 0.5, k + num9 + num8);
+									Node coin = controller.elements.coin.Create();
+									coin.SetParent(plate, false);
+									coin.SetPosition(coinX, 0.5, k + startInset + startOffset);
 									// Coins are parented to the scaled plate, so their scale is
 									// divided by the plate's to keep them the same size in the
 									// world.
-									node.SetScale(2.0 / (vector.x / 6.0), 2.0 / (double)settings.plate.size.y, 2.0 / (double)settings.plate.size.z);
+									coin.SetScale(2.0 / (plateSize.x / 6.0), 2.0 / (double)settings.plate.size.y, 2.0 / (double)settings.plate.size.z);
 								}
 							}
-							if (!flag2 && !flag3)
+							if (!dropping && !coinsPlaced)
 							{
 								// Springboards, boosts and the next x shift happen only on the
 								// last segment of a row.
-								if (j == num - 1)
+								if (j == segments - 1)
 								{
 									if (index == 1 || Math.Probably(40.0))
 									{
 										plate.springboard.Create(true);
-										plate.springboard.element.SetScaleX(1.0 / vector.x * 2.0);
-										plate.springboard.element.SetSize(vector.x / 2f, 1.0);
-										if (flag && Math.Probably(50.0))
+										plate.springboard.element.SetScaleX(1.0 / plateSize.x * 2.0);
+										plate.springboard.element.SetSize(plateSize.x / 2f, 1.0);
+										if (moving && Math.Probably(50.0))
 										{
 											plate.springboard.SetPosition(0.0, 0.0, 0.0);
 										}
 										else
 										{
 											plate.springboard.SetPosition(0.0, 0.0, 15.62);
-											if (num > 1 && (index == 1 || Math.Probably(50.0)))
+											if (segments > 1 && (index == 1 || Math.Probably(50.0)))
 											{
 												plate.boost.Create(true);
 											}
@@ -317,19 +317,18 @@ namespace Telretor.Application.Generators
 									{
 										plate.boost.Create(true);
 									}
-									int num12 = ((!Math.Probably(50.0)) ? 1 : (-1));
-									float num13 = num5;
-									// Shifts x by one plate width times num5 (0.5 to 1.0); near
+									int shiftSide = ((!Math.Probably(50.0)) ? 1 : (-1));
+									// Shifts x by one plate width times shiftFactor (0.5 to 1.0); near
 									// either edge it always steers back toward the centre,
 									// otherwise it goes a random way and is clamped.
-									position.x = ((position.x < 0f - settings.plate.space.x + vector.x * num13) ? (position.x + vector.x * num13) : ((position.x > settings.plate.space.x - vector.x * num13) ? (position.x - vector.x * num13) : Math.Range(position.x + vector.x * num13 * num12, 0f - settings.plate.space.x, settings.plate.space.x)));
+									position.x = ((position.x < 0f - settings.plate.space.x + plateSize.x * shiftFactor) ? (position.x + plateSize.x * shiftFactor) : ((position.x > settings.plate.space.x - plateSize.x * shiftFactor) ? (position.x - plateSize.x * shiftFactor) : Math.Range(position.x + plateSize.x * shiftFactor * shiftSide, 0f - settings.plate.space.x, settings.plate.space.x)));
 								}
 								else if (index > 1 && j > 1 && Math.Probably(50.0))
 								{
-									Node node2 = controller.elements.coin.Create();
-									node2.SetParent(plate, false);
-									node2.SetPosition((float)Math.Random((double)(0f - settings.plate.size.x) / 2.0 + 1.5, (double)settings.plate.size.x / 2.0 - 1.5) / settings.plate.size.x, 0.5, 6.0);
-									node2.SetScale(2.0 / (vector.x / 6.0), 2.0 / (double)settings.plate.size.y, 2.0 / (double)settings.plate.size.z);
+									Node coin = controller.elements.coin.Create();
+									coin.SetParent(plate, false);
+									coin.SetPosition((float)Math.Random((double)(0f - settings.plate.size.x) / 2.0 + 1.5, (double)settings.plate.size.x / 2.0 - 1.5) / settings.plate.size.x, 0.5, 6.0);
+									coin.SetScale(2.0 / (plateSize.x / 6.0), 2.0 / (double)settings.plate.size.y, 2.0 / (double)settings.plate.size.z);
 								}
 							}
 						}
@@ -342,23 +341,23 @@ namespace Telretor.Application.Generators
 							{
 								for (int m = 0; m < Math.Random(settings.decoration.minCount, settings.decoration.maxCount); m++)
 								{
-									Node node3 = null;
+									Node decoration = null;
 									switch (decorationsIndex)
 									{
 									case 1:
-										node3 = controller.elements.decoration1.Create();
+										decoration = controller.elements.decoration1.Create();
 										break;
 									case 2:
-										node3 = controller.elements.decoration2.Create();
+										decoration = controller.elements.decoration2.Create();
 										break;
 									case 3:
-										node3 = controller.elements.decoration3.Create();
+										decoration = controller.elements.decoration3.Create();
 										break;
 									case 4:
-										node3 = controller.elements.decoration4.Create();
+										decoration = controller.elements.decoration4.Create();
 										break;
 									}
-									node3.SetPosition((settings.decoration.space1 + m * settings.decoration.space2) * ((l != 0) ? 1 : (-1)), position.y, position.z);
+									decoration.SetPosition((settings.decoration.space1 + m * settings.decoration.space2) * ((l != 0) ? 1 : (-1)), position.y, position.z);
 								}
 							}
 						}
@@ -369,8 +368,8 @@ namespace Telretor.Application.Generators
 					// plate size.
 					if (trampolinesCount <= -1)
 					{
-						position.y -= vector.y;
-						position.z += vector.z;
+						position.y -= plateSize.y;
+						position.z += plateSize.z;
 					}
 				}
 				if (trampolinesCount <= -1)
@@ -385,11 +384,10 @@ namespace Telretor.Application.Generators
 						trampolinesCount = Math.Random(10, 30);
 					}
 				}
-				if (flag2)
+				if (dropping)
 				{
 					// A drop leaves a 100 to 300 unit vertical gap before the next row.
-					float num14 = Math.Random(100.0, 300.0);
-					position.y -= num14;
+					position.y -= Math.Random(100.0, 300.0);
 					drop = 10;
 				}
 			}
