@@ -104,7 +104,7 @@ namespace Telretor.Application.Generators
 						}
 						// j = 0 mirrors the offset to the left and j = 1 to the right; piece k
 						// sits space1 + k * space2 from the centre line.
-						node.SetPosition((settings.decoration.space1 + k * settings.decoration.space2) * ((j != 0) ? 1 : (-1)), -50.0, 22 - 28 * i);
+						node.SetPosition((settings.decoration.space1 + k * settings.decoration.space2) * ((j == 0) ? -1 : 1), -50.0, 22 - 28 * i);
 					}
 				}
 			}
@@ -135,7 +135,6 @@ namespace Telretor.Application.Generators
 					rows = 1;
 					break;
 				case 2:
-					rows = 1;
 					rows = Math.Random(1, 3);
 					break;
 				}
@@ -176,7 +175,7 @@ namespace Telretor.Application.Generators
 			}
 			for (int i = 0; i < rows; i++)
 			{
-				Vector3 plateSize = new Vector3((!moving) ? 6 : Math.Random(3, 5), settings.plate.size.y * 10f, settings.plate.size.z * 12f);
+				Vector3 plateSize = new Vector3(moving ? Math.Random(3, 5) : 6, settings.plate.size.y * 10f, settings.plate.size.z * 12f);
 				for (int j = 0; j < segments; j++)
 				{
 					if (settings.plate.active)
@@ -185,10 +184,10 @@ namespace Telretor.Application.Generators
 						// which the "<= -1" checks below rely on.
 						if (trampolinesCount-- > 0)
 						{
-							position.x += (float)Math.Random(-6.0, 6.0);
+							position.x += Math.Random(-6.0, 6.0);
 							// Clamp keeps the trampoline inside the course width of plus or minus
 							// space.x.
-							position.x = Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x);
+							position.x = Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x);
 							Trampoline trampoline = (Trampoline)controller.elements.trampoline.Create();
 							float trampolineScale = Math.Random(1.0, 1.5);
 							trampoline.SetPosition(position.x, position.y, position.z);
@@ -198,12 +197,12 @@ namespace Telretor.Application.Generators
 								switch (moveSide)
 								{
 								case 0:
-									trampoline.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									trampoline.Sequence(trampoline.Move(moveTime, Math.Range(position.x - moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Loops());
+									trampoline.SetPositionX(Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x));
+									trampoline.Sequence(trampoline.Move(moveTime, Math.Range(position.x - moveDistance, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Move(moveTime, Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Loops());
 									break;
 								case 1:
-									trampoline.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									trampoline.Sequence(trampoline.Move(moveTime, Math.Range(position.x + moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Loops());
+									trampoline.SetPositionX(Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x));
+									trampoline.Sequence(trampoline.Move(moveTime, Math.Range(position.x + moveDistance, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Move(moveTime, Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), trampoline.Loops());
 									break;
 								}
 							}
@@ -229,12 +228,12 @@ namespace Telretor.Application.Generators
 								switch (moveSide)
 								{
 								case 0:
-									plate.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									plate.Sequence(plate.Move(moveTime, Math.Range(position.x - moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
+									plate.SetPositionX(Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x));
+									plate.Sequence(plate.Move(moveTime, Math.Range(position.x - moveDistance, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(moveTime, Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
 									break;
 								case 1:
-									plate.SetPositionX(Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x));
-									plate.Sequence(plate.Move(moveTime, Math.Range(position.x + moveDistance, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(moveTime, Math.Range(position.x, 0f - settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
+									plate.SetPositionX(Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x));
+									plate.Sequence(plate.Move(moveTime, Math.Range(position.x + moveDistance, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Move(moveTime, Math.Range(position.x, -settings.plate.space.x, settings.plate.space.x), position.y, position.z).SetEase(Ease.InOutSine), plate.Loops());
 									break;
 								}
 							}
@@ -248,16 +247,16 @@ namespace Telretor.Application.Generators
 								case 1:
 									// Speed rises with index but is capped at row 100, e.g. a
 									// one-segment plate at row 50 gets 35 + 15 = 50.
-									plate.SetSpeed(35.0 + (double)Math.Min(index, 100) * 0.3);
+									plate.SetSpeed(35.0 + Math.Min(index, 100) * 0.3);
 									break;
 								case 2:
-									plate.SetSpeed(45.0 + (double)Math.Min(index, 100) * 0.3);
+									plate.SetSpeed(45.0 + Math.Min(index, 100) * 0.3);
 									break;
 								case 3:
-									plate.SetSpeed(55.0 + (double)Math.Min(index, 100) * 0.2);
+									plate.SetSpeed(55.0 + Math.Min(index, 100) * 0.2);
 									break;
 								case 4:
-									plate.SetSpeed(60.0 + (double)Math.Min(index, 100) * 0.2);
+									plate.SetSpeed(60.0 + Math.Min(index, 100) * 0.2);
 									break;
 								}
 							}
@@ -271,9 +270,9 @@ namespace Telretor.Application.Generators
 							if (segments == 4 && coinRow)
 							{
 								coinsPlaced = true;
-								int startOffset = ((j != 0) ? 0 : 2);
-								int startInset = ((j != 0) ? 0 : 2);
-								int endCut = ((j != segments - 1) ? 0 : 8);
+								int startOffset = ((j == 0) ? 2 : 0);
+								int startInset = ((j == 0) ? 2 : 0);
+								int endCut = ((j == segments - 1) ? 8 : 0);
 								float coinX = Math.Random(-0.2, 0.2);
 								// Coins are 4 units apart; the first segment is inset by 4 at its
 								// start and the last is cut 8 short, e.g. the first segment gets
@@ -286,7 +285,7 @@ namespace Telretor.Application.Generators
 									// Coins are parented to the scaled plate, so their scale is
 									// divided by the plate's to keep them the same size in the
 									// world.
-									coin.SetScale(2.0 / (plateSize.x / 6.0), 2.0 / (double)settings.plate.size.y, 2.0 / (double)settings.plate.size.z);
+									coin.SetScale(2.0 / (plateSize.x / 6.0), 2.0 / settings.plate.size.y, 2.0 / settings.plate.size.z);
 								}
 							}
 							if (!dropping && !coinsPlaced)
@@ -317,18 +316,18 @@ namespace Telretor.Application.Generators
 									{
 										plate.boost.Create(true);
 									}
-									int shiftSide = ((!Math.Probably(50.0)) ? 1 : (-1));
+									int shiftSide = (Math.Probably(50.0) ? -1 : 1);
 									// Shifts x by one plate width times shiftFactor (0.5 to 1.0); near
 									// either edge it always steers back toward the centre,
 									// otherwise it goes a random way and is clamped.
-									position.x = ((position.x < 0f - settings.plate.space.x + plateSize.x * shiftFactor) ? (position.x + plateSize.x * shiftFactor) : ((position.x > settings.plate.space.x - plateSize.x * shiftFactor) ? (position.x - plateSize.x * shiftFactor) : Math.Range(position.x + plateSize.x * shiftFactor * shiftSide, 0f - settings.plate.space.x, settings.plate.space.x)));
+									position.x = ((position.x < -settings.plate.space.x + plateSize.x * shiftFactor) ? (position.x + plateSize.x * shiftFactor) : ((position.x > settings.plate.space.x - plateSize.x * shiftFactor) ? (position.x - plateSize.x * shiftFactor) : Math.Range(position.x + plateSize.x * shiftFactor * shiftSide, -settings.plate.space.x, settings.plate.space.x)));
 								}
 								else if (index > 1 && j > 1 && Math.Probably(50.0))
 								{
 									Node coin = controller.elements.coin.Create();
 									coin.SetParent(plate, false);
-									coin.SetPosition((float)Math.Random((double)(0f - settings.plate.size.x) / 2.0 + 1.5, (double)settings.plate.size.x / 2.0 - 1.5) / settings.plate.size.x, 0.5, 6.0);
-									coin.SetScale(2.0 / (plateSize.x / 6.0), 2.0 / (double)settings.plate.size.y, 2.0 / (double)settings.plate.size.z);
+									coin.SetPosition(Math.Random(-settings.plate.size.x / 2.0 + 1.5, settings.plate.size.x / 2.0 - 1.5) / settings.plate.size.x, 0.5, 6.0);
+									coin.SetScale(2.0 / (plateSize.x / 6.0), 2.0 / settings.plate.size.y, 2.0 / settings.plate.size.z);
 								}
 							}
 						}
@@ -357,7 +356,7 @@ namespace Telretor.Application.Generators
 										decoration = controller.elements.decoration4.Create();
 										break;
 									}
-									decoration.SetPosition((settings.decoration.space1 + m * settings.decoration.space2) * ((l != 0) ? 1 : (-1)), position.y, position.z);
+									decoration.SetPosition((settings.decoration.space1 + m * settings.decoration.space2) * ((l == 0) ? -1 : 1), position.y, position.z);
 								}
 							}
 						}
