@@ -301,40 +301,40 @@ namespace Telretor.Application
 		/// state true picks among owned items. state false picks among locked CLOSED currency or
 		/// flag items. Items with the RANDOM action are never candidates.
 		/// </summary>
-		public virtual int GetRandomIndex( Item.Type type, bool state = false )
+		public virtual int GetRandomIndex( Item.Type t, bool state = false )
 		{
             
 		    var stateList = new List< int >();
 		    var closeList = new List< int >();
             
-		    foreach ( Item[][] item in GetTypes() )
+		    foreach ( Item[][] type in GetTypes() )
 		    {
-		        foreach ( Item[] category in item )
+		        foreach ( Item[] category in type )
 		        {
-		            foreach ( Item index in category )
+		            foreach ( Item item in category )
 		            {
-		                if ( index.type == type )
+		                if ( item.type == t )
 		                {
-		                    if ( index.action != Item.Action.RANDOM )
+		                    if ( item.action != Item.Action.RANDOM )
 		                    {
-                                switch ( index.state )
+                                switch ( item.state )
                                 {
                                     case Item.State.NORMAL:
-		                                stateList.Add( index.index );
+		                                stateList.Add( item.index );
                                         break;
                                     case Item.State.SELECTED:
-		                                stateList.Add( index.index );
+		                                stateList.Add( item.index );
                                         break;
                                     case Item.State.LOCKED:
                                         
-		                                switch ( index.action )
+		                                switch ( item.action )
 		                                {
                                             case Item.Action.CLOSED:
-		                                        switch ( index.category )
+		                                        switch ( item.category )
 		                                        {
                                                     case Item.Category.CURRENCY:
                                                     case Item.Category.FLAG:
-		                                                closeList.Add( index.index );
+		                                                closeList.Add( item.index );
                                                         break;
                                                 }
                                                 break;
@@ -370,21 +370,21 @@ namespace Telretor.Application
             // added, unlike in the type-based overload.
             stateList.Add( 0 );
 		    
-		    foreach ( Item[][] item in GetTypes() )
+		    foreach ( Item[][] type in GetTypes() )
 		    {
-		        foreach ( Item[] items in item )
+		        foreach ( Item[] items in type )
 		        {
-		            foreach ( Item index in items )
+		            foreach ( Item item in items )
 		            {
-		                if ( index.category == category )
+		                if ( item.category == category )
 		                {
-		                    switch ( index.state )
+		                    switch ( item.state )
 		                    {
 		                        case Item.State.NORMAL:
-		                            stateList.Add( index.index );
+		                            stateList.Add( item.index );
                                     break;
 		                        case Item.State.LOCKED:
-		                            closeList.Add( index.index );
+		                            closeList.Add( item.index );
                                     break;
                                     
 		                    }
