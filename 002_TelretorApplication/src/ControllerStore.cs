@@ -136,7 +136,7 @@ namespace Telretor.Application
 		            foreach ( Item item in category )
 		            {
 		                // An enum value of zero acts as a wildcard that matches every type.
-		                if ( (int)t == 0 || item.type == t )
+		                if ( t == Item.Type.NONE || item.type == t )
 		                {
 		                    if ( item.action != Item.Action.CLOSED ) continue;
 		                    if ( item.state != Item.State.LOCKED ) continue;
