@@ -115,7 +115,7 @@ namespace Telretor.Application.Entities
         protected override void OnCollisionEnterWithTrampoline(Collision collision, Trampoline trampoline)
         {
             base.OnCollisionEnterWithTrampoline(collision, trampoline);
-            speed = global::Telretor.Math.Random(60, 100);
+            speed = Math.Random(60, 100);
             this.trampoline = 1;
             this.SetVelocityY(100);
             controller.counter.OnTimeFinish();
@@ -372,11 +372,11 @@ namespace Telretor.Application.Entities
                 {
                     CharacterDecoration3 decoration = (CharacterDecoration3) controller.elements.characterDecoration3.Create();
                     double range = 10;
-                    Vector3 direction = new Vector3((float) global::Telretor.Math.Random(-0.25f, 0.25f), -1, 0);
+                    Vector3 direction = new Vector3(Math.Random(-0.25f, 0.25f), -1, 0);
                     
                     decoration.SetParent(content, false);
                     decoration.element.StopTweens(false);
-                    decoration.element.SetScale(0.5, global::Telretor.Math.Random(1d, 3d), 1);
+                    decoration.element.SetScale(0.5, Math.Random(1d, 3d), 1);
                     decoration.element.SetPosition(0, 0, 0.5);
                     decoration.element.SetRotation(0, 0, Math.Rad2Deg(Math.Atan2(direction.y, direction.x)) + 90);
 
