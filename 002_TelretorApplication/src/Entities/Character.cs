@@ -586,7 +586,7 @@ namespace Telretor.Application.Entities
 
         protected virtual void UpdateRotation()
         {
-            transform.RotateAround(transform.position, new Vector3(1, 0, 0), (float) Math.Max(0, rotation));
+            transform.RotateAround(transform.position, Vector3.right, (float) Math.Max(0, rotation));
             rotation -= rotationDecreaseFactor;
         }
 
