@@ -206,7 +206,7 @@ namespace Telretor.Application {
         }
 
         public struct Values {
-            public Application.Counter.Score score;
+            public Score score;
             public int time;
             public int games;
             public int currency;
