@@ -127,7 +127,7 @@ namespace Telretor.Application
 		public virtual int GetCurrencyItemsCount( Item.Type t, bool currency = false )
 		{
             
-		    var x = 0;
+		    var count = 0;
             
 		    foreach ( Item[][] type in GetTypes() )
 		    {
@@ -147,12 +147,12 @@ namespace Telretor.Application
             		                {
 		                                if ( controller.counter.values.currency >= item.price )
 		                                {
-		                                    x++;
+		                                    count++;
 		                                }
             		                }
             		                else
             		                {
-		                                x++;
+		                                count++;
                                     }
             		                break;
                             case Item.Category.MISSION:
@@ -164,12 +164,12 @@ namespace Telretor.Application
             		                        {
 		                                        if ( controller.counter.values.currency >= item.price )
 		                                        {
-		                                            x++;
+		                                            count++;
 		                                        }
             		                        }
             		                        else
             		                        {
-		                                            x++;
+		                                            count++;
                                             }
 		                                }
             		                break;
@@ -179,13 +179,13 @@ namespace Telretor.Application
 		        }
 		    }
             
-		    return x;
+		    return count;
 		}
 		
 		public virtual int GetItemsCount()
 		{
 		    
-		    int x = 0;
+		    int count = 0;
 
 		    foreach ( Item[][] type in GetTypes() )
 		    {
@@ -193,18 +193,18 @@ namespace Telretor.Application
 		        {
 		            foreach ( Item item in category )
 		            {
-                            x++;
+                            count++;
 		            }
 		        }
 		    }
 		    
-            return x;
+            return count;
 		}
 		
 		public virtual int GetItemsCount( Item.Type t, Item.Category c )
 		{
 		    
-		    int x = 0;
+		    int count = 0;
 
 		    foreach ( Item[][] type in GetTypes() )
 		    {
@@ -214,13 +214,13 @@ namespace Telretor.Application
 		            {
 		                if ( item.type == t && item.category == c )
 		                {
-                            x++;
+                            count++;
                         }
 		            }
 		        }
 		    }
 		    
-            return x;
+            return count;
 		}
 		
 		/// <summary>
@@ -229,7 +229,7 @@ namespace Telretor.Application
 		public virtual int GetItemsCount( Item.Type t, Item.Category c, bool state )
 		{
 		    
-		    int x = 0;
+		    int count = 0;
 
 		    foreach ( Item[][] type in GetTypes() )
 		    {
@@ -247,7 +247,7 @@ namespace Telretor.Application
     					            {
     					                case Item.State.NORMAL:
     					                case Item.State.SELECTED:
-		                                    x++;
+		                                    count++;
     					                    break;
     					            }
 		                        }
@@ -259,7 +259,7 @@ namespace Telretor.Application
     					            switch ( item.state )
     					            {
     					                case Item.State.LOCKED:
-		                                    x++;
+		                                    count++;
     					                    break;
     					            }
 		                        }
@@ -269,7 +269,7 @@ namespace Telretor.Application
 		        }
 		    }
             
-		    return x;
+		    return count;
 		}
         
 		public virtual int GetCurrentIndex( Item.Type t )
