@@ -27,7 +27,7 @@ namespace Telretor.Application
         public float elementPositionRange;
         
         protected bool bind;
-        protected bool state;
+        protected bool moving;
         protected bool direction;
         
         protected Vector2 start;
@@ -105,7 +105,7 @@ namespace Telretor.Application
 		            if ( bind && controller.character.states.create )
 		            {
 		                
-                        state = true;
+                        moving = true;
 		                
                         // The target x is the stored offset plus the current pointer offset.
                         // destination is negative when the target lies to the right.
@@ -172,7 +172,7 @@ namespace Telretor.Application
 		}
         
         /// <summary>
-        /// state is left as it is. With destination and step at zero, the next UpdateGame ends any
+        /// moving is left as it is. With destination and step at zero, the next UpdateGame ends any
         /// move in progress without shifting x.
         /// </summary>
         public virtual void Reset()
@@ -202,7 +202,7 @@ namespace Telretor.Application
 		        
                 var x = controller.character.transform.position.x;
 		        
-                if ( state )
+                if ( moving )
                 {
                     
                     // destination counts toward zero by step each update. The move stops once it
@@ -215,7 +215,7 @@ namespace Telretor.Application
 
 		                if ( destination >= 0 )
 		                {
-		                    state = false;
+		                    moving = false;
 		                    start = current;
 		                }
 		                
@@ -228,7 +228,7 @@ namespace Telretor.Application
 		                
 		                if ( destination <= 0 )
 		                {
-		                    state = false;
+		                    moving = false;
 		                    start = current;
 		                }
                         
