@@ -183,42 +183,42 @@ namespace Telretor.Application.Misc.Buttons
 		/// </summary>
 		protected virtual void ChangeTime()
 		{
-			int @int = Storage.GetInt("present.index");
+			int index = Storage.GetInt("present.index");
 			int value = 0;
-			switch (@int)
+			switch (index)
 			{
 			case 0:
-				@int++;
+				index++;
 				value = Times.Minutes(5);
 				break;
 			case 1:
-				@int++;
+				index++;
 				value = Times.Minutes(15);
 				break;
 			case 2:
-				@int++;
+				index++;
 				value = Times.Minutes(30);
 				break;
 			case 3:
-				@int++;
+				index++;
 				value = Times.Minutes(60);
 				break;
 			case 4:
-				@int++;
+				index++;
 				value = Times.Minutes(15);
 				break;
 			case 5:
-				@int++;
+				index++;
 				value = Times.Minutes(45);
 				break;
 			case 6:
-				@int = 1;
+				index = 1;
 				value = Times.Minutes(60);
 				break;
 			}
 			Storage.SetInt("present.time.current", Times.Now());
 			Storage.SetInt("present.time.elapsed", value);
-			Storage.SetInt("present.index", @int);
+			Storage.SetInt("present.index", index);
 			Storage.Save();
 		}
 
