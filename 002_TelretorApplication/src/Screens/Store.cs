@@ -64,13 +64,13 @@ namespace Telretor.Application.Screens {
 		/// parent.
 		/// </summary>
 		public virtual void OnContent() {
-			int i0 = 0;
-			foreach (Item[][] h0 in controller.controllers.store.GetTypes()) {
+			int typeIndex = 0;
+			foreach (Item[][] categories in controller.controllers.store.GetTypes()) {
 				double h = 2670;
-				int i = 1;
+				int categoryIndex = 1;
 				Node sectionContent = null;
-				i0++;
-				switch (i0) {
+				typeIndex++;
+				switch (typeIndex) {
 				case 1:
 					sectionContent = (Node)sectionContent1;
 					h = 4770;
@@ -80,39 +80,39 @@ namespace Telretor.Application.Screens {
 					h = 570;
 					break;
 				}
-				foreach (Item[] h1 in h0) {
+				foreach (Item[] category in categories) {
 					// Groups are counted from 1, so the first two groups of each type get no
 					// separator. From the third on, the group counter is cast to the category.
-					if (i > 2) {
+					if (categoryIndex > 2) {
 						DisplayStoreSeparator separator = (DisplayStoreSeparator)separators.Create();
 						separator.SetParent(sectionContent, false);
-						separator.SetCategory((Item.Category)(i));
-						separator.SetType((Item.Type)(i0));
+						separator.SetCategory((Item.Category)(categoryIndex));
+						separator.SetType((Item.Type)(typeIndex));
 						separator.SetPosition(0, h);
 						h -= 200;
 					}
 					// Rows hold 4 elements 220 apart, starting at x = -330, which gives -330,
 					// -110, 110 and 330. After 4 elements h drops by 280.
 					double x = -330;
-					int i2 = 0;
-					foreach (Item h3 in h1) {
+					int column = 0;
+					foreach (Item item in category) {
 						DisplayStoreElement element = (DisplayStoreElement)elements.Create();
 						element.SetParent(sectionContent, false);
-						element.SetItem(h3);
+						element.SetItem(item);
 						element.SetPosition(x, h);
 						x += 220;
-						i2++;
-						if (i2 % 4 == 0) {
-							i2 = 0;
+						column++;
+						if (column % 4 == 0) {
+							column = 0;
 							x = -330;
 							h -= 280;
 						}
 					}
 					// A last row that is not full also takes its height.
-					if (i2 != 0) {
+					if (column != 0) {
 						h -= 280;
 					}
-					i++;
+					categoryIndex++;
 				}
 			}
 		}
