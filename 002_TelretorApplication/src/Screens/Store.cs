@@ -72,11 +72,11 @@ namespace Telretor.Application.Screens {
 				typeIndex++;
 				switch (typeIndex) {
 				case 1:
-					sectionContent = (Node)sectionContent1;
+					sectionContent = sectionContent1;
 					h = 4770;
 					break;
 				case 2:
-					sectionContent = (Node)sectionContent2;
+					sectionContent = sectionContent2;
 					h = 570;
 					break;
 				}
