@@ -228,16 +228,16 @@ namespace Telretor.Application.Screens {
 			section1.Create (true);
 			section2.Destroy (true);
 			OnUpdateData(true);
-			foreach (Transform t0 in section1.transform) {
-				Debug.Log ("[*&^%$#@!`] Store->Section1's child: " + t0.name);
-				foreach (Transform t1 in t0.transform) {
-					Debug.Log ("[*&^%$#@!`] Store->Section1->" + t0.name + "'s child: " + t1.name);
+			foreach (Transform child in section1.transform) {
+				Debug.Log ("[*&^%$#@!`] Store->Section1's child: " + child.name);
+				foreach (Transform grandchild in child.transform) {
+					Debug.Log ("[*&^%$#@!`] Store->Section1->" + child.name + "'s child: " + grandchild.name);
 					// Every grandchild of section1 needs at least four children, or GetChild
 					// throws.
-					t1.transform.GetChild (0).gameObject.SetActive (false);
-					t1.transform.GetChild (1).gameObject.SetActive (false);
-					t1.transform.GetChild (2).gameObject.SetActive (false);
-					t1.transform.GetChild (3).gameObject.SetActive (false);
+					grandchild.transform.GetChild (0).gameObject.SetActive (false);
+					grandchild.transform.GetChild (1).gameObject.SetActive (false);
+					grandchild.transform.GetChild (2).gameObject.SetActive (false);
+					grandchild.transform.GetChild (3).gameObject.SetActive (false);
 				}
 			}
 		}
