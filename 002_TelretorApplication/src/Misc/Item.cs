@@ -39,9 +39,9 @@ namespace Telretor.Application.Misc {
 
 			switch(this.state) {
 				case State.SELECTED:
-					foreach(Item[][] elements in controller.controllers.store.GetTypes()) {
-						foreach(Item[] categories in elements) {
-							foreach(Item element in categories) {
+					foreach(Item[][] categories in controller.controllers.store.GetTypes()) {
+						foreach(Item[] items in categories) {
+							foreach(Item element in items) {
 								if(element.type == type) {
 									switch(element.state) {
 										case State.SELECTED:
