@@ -66,7 +66,7 @@ namespace Telretor.Application.Misc {
 			int video = Storage.GetInt(string.Format("store.element.{0}.{1}.video", (int)type, index));
 
 			// A stored state of zero (NONE) means nothing was saved yet, so the defaults are kept.
-			if((int)state > 0) {
+			if(state > State.NONE) {
 				this.state = state;
 				this.missions = missions;
 				this.video = video;
