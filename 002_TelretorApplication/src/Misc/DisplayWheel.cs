@@ -120,7 +120,7 @@ namespace Telretor.Application.Misc {
 			int index = Math.Random(0, 7);
 			// Ten full turns plus 45 degrees per slot, with up to ten degrees of jitter; e.g.
 			// index 2 gives about -3690 degrees, negative so the wheel spins the same way.
-			float angle = -(3600 + index * 45) + Math.Random((float)-10, (float)10);
+			float angle = -(3600 + index * 45) + Math.Random(-10f, 10f);
 
 			// The decoration ticks back and forth 39 times while the background turns.
 			decoration1.Sequence(
