@@ -83,11 +83,11 @@ namespace Telretor.Application.Misc {
 			// Scans every GameObject in the scene, inactive children included, and replaces the
 			// exact label texts "BALL" and "BLOCK".
 			GameObject[] allObjects = (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
-			foreach(GameObject gameObject in allObjects)
+			foreach(GameObject sceneObject in allObjects)
 			{
 
-				Debug.Log("DisplayWheelElement name ------------" + gameObject.gameObject.name);
-				UnityEngine.UI.Text[] textArr = gameObject.GetComponentsInChildren<UnityEngine.UI.Text>(true);
+				Debug.Log("DisplayWheelElement name ------------" + sceneObject.name);
+				UnityEngine.UI.Text[] textArr = sceneObject.GetComponentsInChildren<UnityEngine.UI.Text>(true);
 				for(int i = 0; i < textArr.Length; ++i)
 				{
 					if(textArr[i].text == "BALL")
