@@ -1092,7 +1092,7 @@ namespace Telretor.Application.Screens
                 // popup show currency promotion
                 controller.popups.currency.promotion.Show(150);
                 // share button animation
-                float smallShare1 = Node_Position.GetPositionY(buttons.share);
+                float y = Node_Position.GetPositionY(buttons.share);
                 buttons.share.SetInteractions(false);
                 buttons.share.StopTweens(false);
                 buttons.share.Spawn(
@@ -1109,7 +1109,7 @@ namespace Telretor.Application.Screens
                     );
                 buttons.rate.Create(true);
                 Node_Color.SetFade(buttons.rate, 0);
-                Node_Position.SetPosition(buttons.rate, 0, smallShare1 - 200);
+                Node_Position.SetPosition(buttons.rate, 0, y - 200);
                 buttons.rate.SetInteractions(true);
                 buttons.rate.Spawn(
                     buttons.rate.Sequence(
@@ -1162,7 +1162,7 @@ namespace Telretor.Application.Screens
                 // popup show currency promotion
                 controller.popups.currency.promotion.Show(150);
                 // share button animation
-                float smallShare1 = Node_Position.GetPositionY(buttons.share);
+                float y = Node_Position.GetPositionY(buttons.share);
                 buttons.share.SetInteractions(false);
                 buttons.share.StopTweens(false);
                 buttons.share.Spawn(
@@ -1179,7 +1179,7 @@ namespace Telretor.Application.Screens
                     );
                 buttons.rate.Create(true);
                 Node_Color.SetFade(buttons.rate, 0);
-                Node_Position.SetPosition(buttons.rate, 0, smallShare1 - 200);
+                Node_Position.SetPosition(buttons.rate, 0, y - 200);
                 buttons.rate.SetInteractions(true);
                 buttons.rate.Spawn(
                     buttons.rate.Sequence(
