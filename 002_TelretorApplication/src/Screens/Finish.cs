@@ -226,7 +226,7 @@ namespace Telretor.Application.Screens
             if (controller.p != Controller.State.REVIVE)
             {
                 texts.score.Create(true);
-                texts.score.SetData((int)controller.counter.values.score.current);
+                texts.score.SetData(controller.counter.values.score.current);
                 Node_Color.SetFade(texts.score, 1);
                 // -300 plus the MoveBy of -200 gives a final y of -500. Keep it equal to the
                 // REVIVE position below.
@@ -241,7 +241,7 @@ namespace Telretor.Application.Screens
             else
             {
                 texts.score.Create(true);
-                texts.score.SetData((int)controller.counter.values.score.current);
+                texts.score.SetData(controller.counter.values.score.current);
                 Node_Color.SetFade(texts.score, 1);
                 // Same resting spot the animated branch ends at (-300 - 200 = -500).
                 Node_Position.SetPosition(texts.score, 0, -500);

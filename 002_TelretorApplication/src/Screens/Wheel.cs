@@ -309,7 +309,7 @@ namespace Telretor.Application.Screens
 
                 case DisplayWheel.Type.CURRENCY:
                     {
-                        controller.popups.currency.promotion.Show((int)parameter);
+                        controller.popups.currency.promotion.Show(parameter);
                         break;
                     }
 
