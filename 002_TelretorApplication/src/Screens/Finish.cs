@@ -510,9 +510,9 @@ namespace Telretor.Application.Screens
             // labels, and anything created later would not be covered.
             patchUI();
 
-            foreach (Transform item in GetComponentsInChildren<Transform>())
+            foreach (Transform child in GetComponentsInChildren<Transform>())
             {    
-                Debug.Log("[*&^%$#@!`] Screen Finish's child: " + item.name);
+                Debug.Log("[*&^%$#@!`] Screen Finish's child: " + child.name);
             }
             return true;
         }
@@ -989,20 +989,20 @@ namespace Telretor.Application.Screens
 
             // TEXT
             //搜索文本
-            GameObject[] root = FindObjectsOfType(typeof(GameObject)) as GameObject[];
-            foreach (GameObject item in root)
+            GameObject[] sceneObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
+            foreach (GameObject sceneObject in sceneObjects)
             {
-                Telretor.Entities.Text[] texts;
+                Telretor.Entities.Text[] labels;
                 // Passing true includes inactive children beneath each active root.
-                texts = item.GetComponentsInChildren<Telretor.Entities.Text>(true);
+                labels = sceneObject.GetComponentsInChildren<Telretor.Entities.Text>(true);
 
-                for (int i = 0; i < texts.Length; i++)
+                for (int i = 0; i < labels.Length; i++)
                 {
-                    if (texts[i].parameter.Contains("NEXT IN"))
+                    if (labels[i].parameter.Contains("NEXT IN"))
                     {
                         // The text is built from parameter, not the current text, so repeated
                         // calls give the same result rather than replacing twice.
-                        texts[i].SetText(texts[i].parameter.Replace("NEXT IN", "下次"));
+                        labels[i].SetText(labels[i].parameter.Replace("NEXT IN", "下次"));
                     }
                 }
             }
