@@ -176,11 +176,11 @@ namespace Telretor.Application.Screens
 
             // The social buttons are deactivated by GameObject name after their tweens have
             // started. Renaming them in the hierarchy stops this from taking effect.
-            Transform[] childs = GetComponentsInChildren<Transform>();
-            foreach (Transform c in childs)
+            Transform[] children = GetComponentsInChildren<Transform>();
+            foreach (Transform child in children)
             {
-                Debug.Log("[*&^%$#@!`] Screen More's child: " + c.name);
-                if (c.name.Equals("button.instagram") || c.name.Equals("button.twitter") || c.name.Equals("button.facebook")) c.gameObject.SetActive(false);
+                Debug.Log("[*&^%$#@!`] Screen More's child: " + child.name);
+                if (child.name.Equals("button.instagram") || child.name.Equals("button.twitter") || child.name.Equals("button.facebook")) child.gameObject.SetActive(false);
             }
 
             // Buttons
