@@ -37,7 +37,7 @@ namespace Telretor.Application.Misc
 		// Protected
 		// -----------------------------------------------
 
-		protected State p = State.NONE; // Previous
+		protected State previous = State.NONE;
 		protected State state = State.NONE;
 
 		#endregion
@@ -259,9 +259,9 @@ namespace Telretor.Application.Misc
 				case 6 : Node_Color.SetColor(this, 0.0, 0.5686274509803921, 0.37254901960784315, 1.0); break;
 			}
 
-			// p is the state before this change, so the screen is told of completion only on a
+			// previous is the state before this change, so the screen is told of completion only on a
 			// CURRENT→COMPLETE move, not when a step starts out complete on creation.
-			switch (p)
+			switch (previous)
 			{
 				case State.CURRENT : controller.screens.promotion.OnComplete(); break;
 			}
@@ -302,12 +302,12 @@ namespace Telretor.Application.Misc
 
 		protected virtual void ChangeState(State state)
 		{
-			// Runs before state is reassigned so cleanup sees the outgoing state, and p then
+			// Runs before state is reassigned so cleanup sees the outgoing state, and previous then
 			// records it for the handlers.
 			OnStateChanged();
 
-			// p must be set before the switch, since OnComplete reads it.
-			p = this.state;
+			// previous must be set before the switch, since OnComplete reads it.
+			previous = this.state;
 			this.state = state;
 
 			switch (this.state)
