@@ -103,12 +103,12 @@ namespace Telretor.Application.Misc
 			// handling.
 			switch (state)
 			{
-				case State.CURRENT : OnComplete(); break;
+				case State.CURRENT : Claim(); break;
 			}
 
-			// This local function shadows the OnComplete method of the class; the method still
-			// runs through ChangeState(State.COMPLETE) below.
-			void OnComplete()
+			// The OnComplete method of the class runs through ChangeState(State.COMPLETE) at the
+			// end of this local function.
+			void Claim()
 			{
 				switch (index)
 				{
