@@ -293,23 +293,23 @@ namespace Telretor.Application.Misc {
 
 		protected virtual bool Create () {
 			if(Storage.GetInt(string.Format("missions.{0}", index)) == 0) {
-				bool condition = true;
+				bool redraw = true;
 				State state = State.NORMAL;
 				// Math.Random(1, 5) is the type range used for generation; the loop keeps drawing
 				// until the type differs from both previous missions' stored types.
 				Type type = (Type)Math.Random(1, 5);
 
-				while(condition) {
-					condition = false;
+				while(redraw) {
+					redraw = false;
 					state = State.NORMAL;
 					type = (Type)Math.Random(1, 5);
 
 					if(Storage.GetInt(string.Format("missions.{0}.type", index -2)) == (int)type) {
-						condition = true;
+						redraw = true;
 					}
 
 					if(Storage.GetInt(string.Format("missions.{0}.type", index -1)) == (int)type) {
-						condition = true;
+						redraw = true;
 					}
 				}
 
