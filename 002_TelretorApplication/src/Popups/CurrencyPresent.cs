@@ -218,7 +218,7 @@ namespace Telretor.Application.Popups
 					this.Show(CurrencyPresent.Type.SECOND);
 				}
 			}, delegate(bool state) {
-				if(state == true)
+				if(state)
 				{
 					controller.popups.process.Show();
 				}
