@@ -188,22 +188,22 @@ namespace Telretor.Application.Screens {
 			return true;
 		}
 		public virtual void OnUpdateData(bool action = false) {
-			foreach (DisplayStoreElement e in elements.GetElements()) {
-				e.OnUpdateData();
+			foreach (DisplayStoreElement element in elements.GetElements()) {
+				element.OnUpdateData();
 				if (action) {
-					if (e.GetItem().state == Item.State.SELECTED) {
-						switch (e.GetItem().type) {
+					if (element.GetItem().state == Item.State.SELECTED) {
+						switch (element.GetItem().type) {
 						case Item.Type.BALL:
 							sectionContent1.StopTweens(false);
 							sectionContent1.Sequence (
-								sectionContent1.Move (0.6, 0, Math.Max(0, -e.GetPositionY() + 4550)).SetEase (Ease.OutSine, 0f, 0.6f)
+								sectionContent1.Move (0.6, 0, Math.Max(0, -element.GetPositionY() + 4550)).SetEase (Ease.OutSine, 0f, 0.6f)
 							);
 							break;
 						case Item.Type.PLATE:
 							sectionContent2.StopTweens(false);
 							// Uses the same scroll rule, with offset 290 for the second section.
 							sectionContent2.Sequence (
-								sectionContent2.Move (0.6, 0, Math.Max(0, -e.GetPositionY() + 290)).SetEase (Ease.OutSine, 0f, 0.6f)
+								sectionContent2.Move (0.6, 0, Math.Max(0, -element.GetPositionY() + 290)).SetEase (Ease.OutSine, 0f, 0.6f)
 							);
 							break;
 						default:
