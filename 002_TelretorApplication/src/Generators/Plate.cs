@@ -270,7 +270,6 @@ namespace Telretor.Application.Generators
 							if (segments == 4 && coinRow)
 							{
 								coinsPlaced = true;
-								int startOffset = ((j == 0) ? 2 : 0);
 								int startInset = ((j == 0) ? 2 : 0);
 								int endCut = ((j == segments - 1) ? 8 : 0);
 								float coinX = Math.Random(-0.2, 0.2);
@@ -281,7 +280,7 @@ namespace Telretor.Application.Generators
 								{
 									Node coin = controller.elements.coin.Create();
 									coin.SetParent(plate, false);
-									coin.SetPosition(coinX, 0.5, k + startInset + startOffset);
+									coin.SetPosition(coinX, 0.5, k + startInset * 2);
 									// Coins are parented to the scaled plate, so their scale is
 									// divided by the plate's to keep them the same size in the
 									// world.
